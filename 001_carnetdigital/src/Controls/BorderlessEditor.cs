@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace carnetdigital.Controls
+{
+    public class BorderlessEditor : Editor
+    {
+        public BorderlessEditor()
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace carnetdigital.Controls
+{
+    public class BorderlessPicker : Picker
+    {
+        public BorderlessPicker()
+        {
+        }
+    }
+}

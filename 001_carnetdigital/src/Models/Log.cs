@@ -1,0 +1,38 @@
+using System.Linq;
+using System.Net;
+using System.Net.NetworkInformation;
+
+namespace carnetdigital.Models
+{
+    public class Log
+    {
+        public static void CrearLogInicioSesion(string UsuarioId, string PersonaId)
+        {
+            WebClient pp = new WebClient();
+
+            string externalip = pp.DownloadString("http://checkip.dyndns.org");
+            string ip = externalip.Substring(externalip.LastIndexOf(": ") + 2, externalip.LastIndexOf("</body>") - externalip.LastIndexOf(": ") - 2);
+
+            var localIps = (from i in NetworkInterface.GetAllNetworkInterfaces()
+                            where i.OperationalStatus == OperationalStatus.Up
+                            from u in i.GetIPProperties().UnicastAddresses
+                            where u.Address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork
+                            && !IPAddress.IsLoopback(u.Address)
+                            select u.Address).FirstOrDefault();
+
+            var physicalAddresses = (from i in NetworkInterface.GetAllNetworkInterfaces()
+                                     where i.OperationalStatus == OperationalStatus.Up
+                                     select i.GetPhysicalAddress()).FirstOrDefault();
+
+            string data = "usuarioid=" + UsuarioId +
+                "&personaid=" + PersonaId +
+                "&ippublica=" + ip +
+                "&ipprivada=" + localIps +
+                "&direccionmac=" + physicalAddresses;
+
+            ApiRequest.Solicitud(
+                ApiRequest.UrlApiCompleto("carnetdigital/loginiciosesion"),
+                ApiRequest.Post, data);
+        }
+    }
+}

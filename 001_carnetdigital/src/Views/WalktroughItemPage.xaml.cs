@@ -1,0 +1,18 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace carnetdigital.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class WalktroughItemPage : ContentView
+    {
+        /// <summary>
+        /// Content bindings (ImagePath, Header, Content) resolve against the inherited
+        /// BindingContext slide.
+        /// </summary>
+        public WalktroughItemPage()
+        {
+            this.InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+
+using Android.App;
+using Android.Content;
+using Android.Content.PM;
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+using AndroidX.AppCompat.App;
+
+namespace carnetdigital.Droid
+{
+    /// <summary>
+    /// NoHistory keeps the splash off the back stack, so pressing Back from the main screen leaves
+    /// the app instead of returning here.
+    /// </summary>
+    [Activity(Label = "MiPase", MainLauncher = true, Icon = "@mipmap/ic_Mipase", Theme = "@style/MainTheme.Splash", NoHistory = true)]
+    public class SplashActivity : Activity
+    {
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+        }
+
+        protected override void OnResume()
+        {
+            base.OnResume();
+            SetContentView(2131427485); 
+            // The wait runs off the UI thread so the splash layout can draw first; each resume
+            // starts another timer.
+            new System.Threading.Tasks.Task(() => { SimulateStartup(); }).Start();
+        }
+
+        async void SimulateStartup()
+        {
+            await System.Threading.Tasks.Task.Delay(1700);
+            StartActivity(new Intent(Application.Context, typeof(MainActivity)));
+        }
+
+    }
+}
