@@ -1,6 +1,6 @@
 using Xamarin.Forms;
 
-namespace carnetdigital
+namespace carnetdigital.Controls
 {
     public class UnderlineEntry : Entry
     {
@@ -10,6 +10,10 @@ namespace carnetdigital
         }
 
     }
+}
+
+namespace carnetdigital
+{
 
     /// <summary>
     /// Entry with a bindable underline colour and a centring flag, both two-way by default.

@@ -9,7 +9,7 @@ using Xamarin.Forms;
 using carnetdigital.Views;
 
 using carnetdigital.Models;
-using carnetdigital.ViewModel;
+using Xamarin.Essentials;
 
 using static carnetdigital.Views.InicioPage;
 
@@ -429,6 +429,10 @@ namespace carnetdigital.Popup
         public CarnetZoom()
 		{
 			InitializeComponent();
+            // Converts pixels to device-independent units, the unit HeightRequest uses. For
+            // example, 2400 px at density 3 gives 800, and 800 - 800 / 3.2 = 550.
+            var screenHeight = DeviceDisplay.MainDisplayInfo.Height / DeviceDisplay.MainDisplayInfo.Density;
+            CarnetPrincipal.HeightRequest = screenHeight - screenHeight / 3.2;
 
             Label Texto = new Label
             {

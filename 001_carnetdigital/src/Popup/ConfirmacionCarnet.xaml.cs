@@ -1,5 +1,4 @@
 using carnetdigital.Models;
-using carnetdigital.Common;
 using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;

@@ -1,4 +1,4 @@
-using carnetdigital.Models.InfoEditarPerfil;
+using static carnetdigital.Models.InfoEditarPerfil;
 using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
@@ -22,8 +22,13 @@ namespace carnetdigital.Popup
         bool isBackdropTapEnabled = true;
         uint duration = 100;
         double lastPanY;
+        /// <summary>
+        /// The dialog opens on step one, since gridPaso2 starts hidden in the XAML.
+        /// </summary>
         public EditarCorreoPage()
         {
+            // Builds the XAML tree; named fields such as correo, entry1 or gridPaso2 stay null
+            // until this returns.
             InitializeComponent();
             entries.Add((Entry)entry1);
             entries.Add((Entry)entry2);

@@ -1,18 +1,10 @@
 using System;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
-using SELNEZO.API.Models;
-using SELNEZO.API.Services;
 using carnetdigital.Views;
-using carnetdigital.ViewModels;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Essentials;
-using SkiaSharp.Views.Forms;
-using SkiaSharp;
-using Xamarin.CommunityToolkit.Extensions;
-using SELNEZO.LORRENIA.Helpers;
-using carnetdigital.Services;
-using static carnetdigital.ViewModels.HomeViewModel;
 
 namespace carnetdigital.Views
 {

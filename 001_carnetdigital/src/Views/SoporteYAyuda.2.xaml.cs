@@ -1,10 +1,3 @@
-using carnetdigital.ExtraDialogs;
-using carnetdigital.Pagos;
-using carnetdigital.Pagos.MVP.Models;
-using carnetdigital.Services.DatosRetroactivos.Modelos;
-using carnetdigital.ViewModels;
-using carnetdigital.Wallet;
-using MagicGradients;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,22 +5,15 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Shapes;
 using Xamarin.Forms.Xaml;
-using carnetdigital.Pagos.MVP.Home;
 
 namespace carnetdigital.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SoporteYAyuda : ContentPage
     {
         private CarouselView carouselView;
         private StackLayout IndicatorContainer;
 
         private static readonly Color DarkText = Color.FromRgb(36, 36, 33);
-
-        public SoporteYAyuda()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Builds the whole page in code. The carousel binds to "Images" on the BindingContext, so
@@ -87,8 +73,7 @@ namespace carnetdigital.Views
             };
             carouselView.CurrentItemChanged += carouselView_CurrentItemChanged;
             carouselView.SetBinding(ItemsView.ItemsSourceProperty, "Images");
-            var itemTemplate = new CarouselItemTemplate { root = this };
-            carouselView.ItemTemplate = new DataTemplate(itemTemplate.LoadDataTemplate);
+            carouselView.ItemTemplate = CreateItemTemplate();
 
             var carouselFrame = new Frame
             {
@@ -266,142 +251,6 @@ namespace carnetdigital.Views
             Grid.SetRow(frameView, row);
             frameView.ContainerContent = content;
             return frameView;
-        }
-
-        async void Button_Clicked(object sender, EventArgs e)
-        {
-            await Launcher.OpenAsync("https://wa.me/570000000000");
-        }
-
-        private void carouselView_CurrentItemChanged(object sender, CurrentItemChangedEventArgs e)
-        {
-            var currentItem = e.CurrentItem;
-            // The cast assumes the bound "Images" source implements IList<MyModel>. Any other
-            // collection type makes the cast throw.
-            var items = ((IList<MyModel>)carouselView.ItemsSource).ToList();
-            // IndexOf returns -1 when the current item is null or not in the list, and then no dot
-            // is highlighted.
-            var currentPosition = items.IndexOf((currentItem as MyModel));
-            // The dots are rebuilt from scratch on every change, so the count always matches the
-            // current item count.
-            this.IndicatorContainer.Children.Clear();
-
-            DotsIndicator(items, currentPosition);
-        }
-
-        /// <summary>
-        /// Draws one dot per item and highlights the one at currentPosition. Both brushes must
-        /// exist in application resources, or the lookup throws.
-        /// </summary>
-        private void DotsIndicator(IList<MyModel> users, int currentPosition)
-        {
-            int countUsers = users.Count;
-            for (int i = 0; i < countUsers; i++)
-            {
-                Ellipse ellipse = new Ellipse
-                {
-                    Margin = new Thickness(2),
-                    HeightRequest = 8,
-                    WidthRequest = 8,
-                    Fill = (Brush)Application.Current.Resources["ForegroundDark"]
-                };
-
-                if (i == currentPosition)
-                {
-                    ellipse.Fill = (Brush)Application.Current.Resources["ForegroundPink"];
-                }
-
-                this.IndicatorContainer.Children.Add(ellipse);
-            }
-        }
-
-        /// <summary>
-        /// Back navigation has three outcomes. When "PreguntarLogin" is set, it pops this page.
-        /// Otherwise, with no "FlujoCorrecto" entry, it wipes the session and restarts at
-        /// FirstPage. If that entry exists, it navigates through Constantes.Navegar.
-        /// </summary>
-        async void OnBackButtonClicked(object sender, EventArgs e)
-        {
-            // Read before anything is removed, so the branch below depends on the state as it was
-            // when the button was pressed.
-            bool exists = SettingsService.ValidarExiste("FlujoCorrecto");
-
-            // These two keys are cleared on every path, including a plain pop back to the previous
-            // page.
-            Preferences.Remove("idPaseActual");
-            Preferences.Remove("ControlPasesFinalizar");
-            bool preguntarLogin = SettingsService2.Get<bool>("PreguntarLogin");
-            if (preguntarLogin)
-            {
-                await Navigation.PopAsync();
-            }
-            else
-            {
-                if (exists == false)
-                {
-                    // The session keys must be cleared before MainPage is replaced, so the new
-                    // FirstPage starts with no stored user or token.
-                    ResetSettings();
-                    Application.Current.MainPage = new FirstPage();
-                }
-                else
-                {
-                    Constantes.Navegar();
-                }
-
-            }
-        }
-
-        /// <summary>
-        /// Removes only the session keys listed here. "idPaseActual" and "ControlPasesFinalizar"
-        /// are removed by the caller.
-        /// </summary>
-        public void ResetSettings()
-        {
-            if (Preferences.ContainsKey("verificado"))
-            {
-                Preferences.Remove("verificado");
-            }
-
-            if (Preferences.ContainsKey("idUser"))
-            {
-                Preferences.Remove("idUser");
-            }
-
-            if (Preferences.ContainsKey("email"))
-            {
-                Preferences.Remove("email");
-            }
-
-            if (Preferences.ContainsKey("bearerToken"))
-            {
-                Preferences.Remove("bearerToken");
-            }
-
-            if (Preferences.ContainsKey("password"))
-            {
-                Preferences.Remove("password");
-            }
-
-            if (Preferences.ContainsKey("cedulaUser"))
-            {
-                Preferences.Remove("cedulaUser");
-            }
-
-            if (Preferences.ContainsKey("user_metadata"))
-            {
-                Preferences.Remove("user_metadata");
-            }
-
-            if (Preferences.ContainsKey("lista_gente"))
-            {
-                Preferences.Remove("lista_gente");
-            }
-
-            if (Preferences.ContainsKey("NuevoPase"))
-            {
-                Preferences.Remove("NuevoPase");
-            }
         }
     }
 }

@@ -1,6 +1,4 @@
 using carnetdigital.Controls;
-using carnetdigital.Resources;
-using carnetdigital.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

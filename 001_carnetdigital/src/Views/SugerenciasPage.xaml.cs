@@ -1,4 +1,3 @@
-using carnetdigital.Modelo;
 
 using Rg.Plugins.Popup.Extensions;
 

@@ -1,0 +1,85 @@
+// Stand-in for the Rg.Plugins.Popup package: the popup stack. Push sends Appearing and runs the
+// page's appearing animation hooks; pop runs the disappearing hooks and removes the top page.
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Rg.Plugins.Popup.Pages;
+using Xamarin.Forms;
+
+namespace Rg.Plugins.Popup.Contracts
+{
+    public interface IPopupNavigation
+    {
+        IReadOnlyList<PopupPage> PopupStack { get; }
+        event EventHandler<PopupPage> Pushed;
+        event EventHandler<PopupPage> Popped;
+        Task PushAsync(PopupPage page, bool animate = true);
+        Task PopAsync(bool animate = true);
+        Task PopAllAsync(bool animate = true);
+    }
+}
+
+namespace Rg.Plugins.Popup.Services
+{
+    using Rg.Plugins.Popup.Contracts;
+
+    public static class PopupNavigation
+    {
+        public static IPopupNavigation Instance { get; } = new PilaPopups();
+
+        class PilaPopups : IPopupNavigation
+        {
+            readonly List<PopupPage> pila = new List<PopupPage>();
+
+            public IReadOnlyList<PopupPage> PopupStack => pila.ToArray();
+            public event EventHandler<PopupPage> Pushed;
+            public event EventHandler<PopupPage> Popped;
+
+            public async Task PushAsync(PopupPage page, bool animate = true)
+            {
+                lock (pila)
+                    pila.Add(page);
+                page.Parent = Application.Current;
+                ((IPageController)page).SendAppearing();
+                Pushed?.Invoke(this, page);
+                if (animate)
+                    await page.Aparecer();
+            }
+
+            public async Task PopAsync(bool animate = true)
+            {
+                PopupPage page;
+                lock (pila)
+                {
+                    if (pila.Count == 0)
+                        throw new IndexOutOfRangeException("No Page in PopupStack");
+                    page = pila[pila.Count - 1];
+                }
+                if (animate)
+                    await page.Desaparecer();
+                lock (pila)
+                    pila.Remove(page);
+                ((IPageController)page).SendDisappearing();
+                page.Parent = null;
+                Popped?.Invoke(this, page);
+            }
+
+            public async Task PopAllAsync(bool animate = true)
+            {
+                while (PopupStack.Count > 0)
+                    await PopAsync(animate);
+            }
+        }
+    }
+}
+
+namespace Rg.Plugins.Popup.Extensions
+{
+    using Rg.Plugins.Popup.Services;
+
+    public static class NavigationExtensions
+    {
+        public static Task PopAllPopupAsync(this INavigation navigation, bool animate = true) =>
+            PopupNavigation.Instance.PopAllAsync(animate);
+    }
+}
