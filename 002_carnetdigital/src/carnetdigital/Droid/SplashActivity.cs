@@ -2,11 +2,8 @@ using System;
 
 using Android.App;
 using Android.Content;
-using Android.Content.PM;
 using Android.OS;
 using Android.Runtime;
-using Android.Views;
-using Android.Widget;
 using AndroidX.AppCompat.App;
 
 namespace carnetdigital.Droid
