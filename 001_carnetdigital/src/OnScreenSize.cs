@@ -7,6 +7,8 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
+[assembly: XmlnsDefinition("http://xamarin.com/schemas/2014/forms", "carnetdigital")]
+
 namespace carnetdigital
 {
     /// <summary>

@@ -73,7 +73,7 @@ namespace Xamarin.Forms
 
             public Color GetNamedColor(string name) => Color.Default;
             public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => http.GetStreamAsync(uri, cancellationToken);
-            public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+            public IIsolatedStorageFile GetUserStoreForApplication() => new AlmacenAplicacion();
             public void OpenUriAction(Uri uri) => Console.WriteLine("Abriendo: " + uri);
             public void QuitApplication() => Looper.MainLooper.Quit();
             public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest(new Size(0, 0));
@@ -89,6 +89,23 @@ namespace Xamarin.Forms
                         timer.Dispose();
                 }), null, interval, Timeout.InfiniteTimeSpan);
             }
+        }
+
+        /// <summary>
+        /// The app's private storage (Forms keeps its image cache there), under the temporary
+        /// folder.
+        /// </summary>
+        class AlmacenAplicacion : IIsolatedStorageFile
+        {
+            static readonly string raiz = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "carnetdigital-almacen")).FullName;
+            static string Ruta(string ruta) => Path.Combine(raiz, ruta);
+
+            public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Ruta(path)));
+            public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Ruta(path)));
+            public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Ruta(path)));
+            public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult<DateTimeOffset>(File.GetLastWriteTimeUtc(Ruta(path)));
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => Task.FromResult<Stream>(File.Open(Ruta(path), mode, access));
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(File.Open(Ruta(path), mode, access, share));
         }
 
         class TickerAndroid : Ticker

@@ -17,7 +17,7 @@ namespace carnetdigital.Models
         /// <returns>HttpWebResponse, it is necesary read the response of server on clases caller</returns>
         /// 
 
-        private static string _urlApi = "https://carnet.example/services/api/";
+        private static string _urlApi = Environment.GetEnvironmentVariable("CARNET_API_URL") ?? "https://carnet.example/services/api/";
         /// <summary>
         /// Solicitud compares the method against these values, so changing Post or Get at runtime
         /// changes which branch a caller's method string takes.

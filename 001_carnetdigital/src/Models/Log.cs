@@ -10,7 +10,7 @@ namespace carnetdigital.Models
         {
             WebClient pp = new WebClient();
 
-            string externalip = pp.DownloadString("http://checkip.dyndns.org");
+            string externalip = pp.DownloadString(System.Environment.GetEnvironmentVariable("CARNET_IPCHECK_URL") ?? "http://checkip.dyndns.org");
             string ip = externalip.Substring(externalip.LastIndexOf(": ") + 2, externalip.LastIndexOf("</body>") - externalip.LastIndexOf(": ") - 2);
 
             var localIps = (from i in NetworkInterface.GetAllNetworkInterfaces()
