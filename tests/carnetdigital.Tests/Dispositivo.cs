@@ -134,6 +134,25 @@ namespace carnetdigital.Tests
             return (CarnetDigitalPage)Lanzar();
         }
 
+        /// <summary>
+        /// Logs in through the page that the launcher shows, and waits for the welcome slides.
+        /// </summary>
+        public static void IniciarSesion(LoginPage login, string usuario, string clave)
+        {
+            Escribir(Campo<Entry>(login, "txtUsuario"), usuario);
+            Escribir(Campo<Entry>(login, "txtPassword"), clave);
+            Pulsar(Boton(login, "Ingresar"));
+        }
+
+        /// <summary>
+        /// The page at the root of a tab of the card page, after switching to that tab.
+        /// </summary>
+        public static T Pestana<T>(CarnetDigitalPage pestanas, int indice) where T : Page => EnUi(() =>
+        {
+            pestanas.CurrentPage = pestanas.Children[indice];
+            return (T)((NavigationPage)pestanas.Children[indice]).RootPage;
+        });
+
         public static T EnUi<T>(Func<T> accion)
         {
             Preparar();
@@ -187,6 +206,15 @@ namespace carnetdigital.Tests
         {
             foreach (var gesto in vista.GestureRecognizers.OfType<TapGestureRecognizer>().Where(g => g.NumberOfTapsRequired == toques))
                 gesto.SendTapped(vista);
+        });
+
+        /// <summary>
+        /// A swipe to that card: the renderer moves both the position and the current item.
+        /// </summary>
+        public static void Deslizar(CarouselView carrusel, int posicion) => EnUi(() =>
+        {
+            carrusel.Position = posicion;
+            carrusel.CurrentItem = ((System.Collections.IList)carrusel.ItemsSource)[posicion];
         });
 
         public static void Escribir(InputView entrada, string texto) => EnUi(() => entrada.Text = texto);

@@ -17,12 +17,7 @@ namespace carnetdigital.Tests
             login = (LoginPage)Lanzar();
         }
 
-        void Ingresar(string usuario, string clave)
-        {
-            Escribir(Campo<Entry>(login, "txtUsuario"), usuario);
-            Escribir(Campo<Entry>(login, "txtPassword"), clave);
-            Pulsar(Boton(login, "Ingresar"));
-        }
+        void Ingresar(string usuario, string clave) => IniciarSesion(login, usuario, clave);
 
         [Fact]
         public void UsuarioYClaveBuenos_GuardanLaSesionRegistranElIngresoYAbrenLaBienvenida()
