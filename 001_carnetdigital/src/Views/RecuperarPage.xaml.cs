@@ -587,7 +587,7 @@ namespace carnetdigital.Views
     
             emailRadioButton.IsChecked = false;
     
-            txtPassword.Text = null;
+            txtPassword.Text = "";
     
             txtPassword2.Text = null;
 
