@@ -1,5 +1,6 @@
 // Stand-in for the Rg.Plugins.Popup package: the popup stack. Push sends Appearing and runs the
-// page's appearing animation hooks; pop runs the disappearing hooks and removes the top page.
+// page's appearing animation hooks; pop runs the disappearing hooks and removes the top page
+// once the calling code has run on, as the plug-in's platform removal does.
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -39,7 +40,7 @@ namespace Rg.Plugins.Popup.Services
             {
                 lock (pila)
                     pila.Add(page);
-                page.Parent = Application.Current;
+                page.Parent = Application.Current?.MainPage;
                 ((IPageController)page).SendAppearing();
                 Pushed?.Invoke(this, page);
                 if (animate)
@@ -48,6 +49,8 @@ namespace Rg.Plugins.Popup.Services
 
             public async Task PopAsync(bool animate = true)
             {
+                // As on a phone, the page leaves the screen after the caller's code has run on.
+                await Task.Yield();
                 PopupPage page;
                 lock (pila)
                 {
