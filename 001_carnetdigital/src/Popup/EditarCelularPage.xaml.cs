@@ -177,7 +177,7 @@ namespace carnetdigital.Popup
             string usuariocorreo = nombreCompleto.Substring(0, nombreCompleto.IndexOf('@'));
             if (this.entry1.Text + this.entry2.Text + this.entry3.Text + this.entry4.Text + this.entry5.Text + this.entry6.Text == token)
             {
-                InformacionPersonal.CrearActualizarTelefono(personaid.ToString(), celular, "46", "1", usuariocorreo, "1");
+                InformacionPersonal.CrearActualizarTelefono(personaid.ToString(), celular, InfoEditarPerfil.id, "1", usuariocorreo, "1");
 
                 InfoEditarPerfil.PerfilPage.actualizarCelular(celular);
 

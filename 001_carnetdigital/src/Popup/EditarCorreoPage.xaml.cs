@@ -176,6 +176,9 @@ namespace carnetdigital.Popup
 
                 if (int.Parse(codigo) == token)
                 {
+                    // Se guarda igual que el celular: el usuario es el correo institucional sin dominio.
+                    string usuario = Models.CarouselCarnets.usuarionombre;
+                    InformacionPersonal.CrearActualizarCorreo(Models.Login.Personaid, email, "1", usuario.Substring(0, usuario.IndexOf('@')), "1");
                     PerfilPage.actualizarCorreo(email);
                     cerrar();
 
