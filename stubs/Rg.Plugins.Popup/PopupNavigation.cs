@@ -47,17 +47,20 @@ namespace Rg.Plugins.Popup.Services
                     await page.Aparecer();
             }
 
-            public async Task PopAsync(bool animate = true)
+            public Task PopAsync(bool animate = true)
             {
-                // As on a phone, the page leaves the screen after the caller's code has run on.
-                await Task.Yield();
-                PopupPage page;
                 lock (pila)
                 {
                     if (pila.Count == 0)
                         throw new IndexOutOfRangeException("No Page in PopupStack");
-                    page = pila[pila.Count - 1];
+                    return Quitar(pila[pila.Count - 1], animate);
                 }
+            }
+
+            async Task Quitar(PopupPage page, bool animate)
+            {
+                // As on a phone, the page leaves the screen after the caller's code has run on.
+                await Task.Yield();
                 if (animate)
                     await page.Desaparecer();
                 lock (pila)

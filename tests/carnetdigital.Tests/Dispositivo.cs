@@ -257,6 +257,9 @@ namespace carnetdigital.Tests
             return EnUi(() => (Campo<Label>(popup, "lblTitulo").Text, Campo<Label>(popup, "lblMensaje").Text));
         }
 
+        public static void EsperarMensaje(string titulo) =>
+            Esperar(() => PopupArriba is carnetdigital.Popup.PopupSystemMessagge p && Campo<Label>(p, "lblTitulo").Text == titulo);
+
         public static JsonObject Almacen()
         {
             using var http = new HttpClient();

@@ -61,7 +61,7 @@ namespace carnetdigital.Tests
             Assert.Equal("Tómate tu tiempo", Mensaje().titulo);
             Escribir(texto, "   ");
             Pulsar(enviar);
-            Esperar(() => Mensaje().titulo == "☝ La sugerencia no puede ser solo espacios.");
+            EsperarMensaje("☝ La sugerencia no puede ser solo espacios.");
             Assert.Empty(Almacen()["sugerencias"].AsArray());
         }
 
