@@ -67,6 +67,15 @@ namespace carnetdigital.Tests
             Assert.Equal("FAC. DE CIENCIAS ADMINISTRATIVAS", EnUi(() => Campo<Label>(inicio, "labelFacultad").Text));
             Assert.Equal("Pase Fijado", EnUi(() => Campo<Button>(inicio, "botonFIjarDesfijar").Text));
             Assert.Equal("Ana Ruiz", EnUi(() => inicio.nombre));
+
+            pestanas = LanzarConSesion("1001");
+            mis = Pestana<MisPasesPage>(pestanas, 1);
+            Assert.Equal(1, EnUi(() => Campo<CarouselView>(mis, "cvCarnets").Position));
+            Deslizar(Campo<CarouselView>(mis, "cvCarnets"), 2);
+            Pulsar(Boton(mis, "Seleccionar como pase principal"));
+            EsperarPopup<ConfirmacionCarnet>();
+            inicio = Pestana<InicioPage>(LanzarConSesion("1001"), 0);
+            Esperar(() => Campo<Label>(inicio, "labelCodigo").Text == "20151003");
         }
 
         [Fact]

@@ -81,6 +81,9 @@ namespace carnetdigital.Tests
             EscribirCodigo(recuperar, nuevo);
             Pulsar(Boton(recuperar, "Continuar"));
             Assert.True(Visible("Page4"));
+            EnUi(() => ((IButtonController)Buscar<ImageButton>(recuperar)).SendClicked());
+            Assert.True(Visible("Page3"));
+            Assert.Equal("Paso 3 de 4", EnUi(() => Campo<Label>(recuperar, "lblPasos").Text));
         }
 
         [Fact]
