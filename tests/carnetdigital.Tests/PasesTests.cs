@@ -54,6 +54,8 @@ namespace carnetdigital.Tests
             Assert.Same(pestanas.Children[1], EnUi(() => pestanas.CurrentPage));
 
             var mis = Pestana<MisPasesPage>(pestanas, 1);
+            var tarjetas = EnUi(() => ((CarouselCarnets)mis.BindingContext).InfoCarouselCarnet.ToList());
+            Assert.Equal(new[] { "#36AE51", "Red", "" }, tarjetas.Select(t => t.colorEstado ?? ""));
             Deslizar(Campo<CarouselView>(mis, "cvCarnets"), 1);
             Pulsar(Boton(mis, "Seleccionar como pase principal"));
             var confirmacion = EsperarPopup<ConfirmacionCarnet>();
