@@ -4,8 +4,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
@@ -135,9 +137,43 @@ namespace Xamarin.Forms.Platform.Android
             {
                 if (!(pagina is NavigationPage))
                     Console.WriteLine("Página: " + pagina.GetType().Name);
+                RendererCarrusel.Enlazar(pagina);
             };
             application.SendStart();
             plataforma.MostrarRaiz();
+        }
+    }
+
+    /// <summary>
+    /// What the CarouselView renderer does for the current item of each carousel of a page shown:
+    /// it takes the item at Position when first shown with items, when ItemsSource changes and
+    /// each time Position changes, by a swipe or by code.
+    /// </summary>
+    static class RendererCarrusel
+    {
+        static readonly ConditionalWeakTable<CarouselView, object> enlazados = new ConditionalWeakTable<CarouselView, object>();
+
+        public static void Enlazar(Element elemento)
+        {
+            if (elemento is CarouselView carrusel && enlazados.TryAdd(carrusel, null))
+            {
+                carrusel.PropertyChanged += (s, e) =>
+                {
+                    if (e.PropertyName == nameof(CarouselView.Position) || e.PropertyName == nameof(ItemsView.ItemsSource))
+                        ItemActual(carrusel);
+                };
+                ItemActual(carrusel);
+            }
+            // Each page inside (a tab, a navigation root) is rendered when it appears itself.
+            foreach (var hijo in ((IElementController)elemento).LogicalChildren.Where(h => !(h is Page)))
+                Enlazar(hijo);
+        }
+
+        static void ItemActual(CarouselView carrusel)
+        {
+            var items = carrusel.ItemsSource?.Cast<object>().ToList();
+            if (items != null && carrusel.Position >= 0 && carrusel.Position < items.Count)
+                carrusel.CurrentItem = items[carrusel.Position];
         }
     }
 

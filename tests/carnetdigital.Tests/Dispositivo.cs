@@ -209,13 +209,9 @@ namespace carnetdigital.Tests
         });
 
         /// <summary>
-        /// A swipe to that card: the renderer moves both the position and the current item.
+        /// A swipe to that card: it moves the position, and the renderer the current item.
         /// </summary>
-        public static void Deslizar(CarouselView carrusel, int posicion) => EnUi(() =>
-        {
-            carrusel.Position = posicion;
-            carrusel.CurrentItem = ((System.Collections.IList)carrusel.ItemsSource)[posicion];
-        });
+        public static void Deslizar(CarouselView carrusel, int posicion) => EnUi(() => carrusel.Position = posicion);
 
         public static void Escribir(InputView entrada, string texto) => EnUi(() => entrada.Text = texto);
 

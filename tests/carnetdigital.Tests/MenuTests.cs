@@ -42,11 +42,14 @@ namespace carnetdigital.Tests
         [Fact]
         public void Soporte_IndicadoresSiguenLaTarjetaYElChatAbreSuDireccion()
         {
-            var soporte = EnUi(() => new SoporteYAyuda());
+            Pulsar(Boton(AbrirMenu(Pestana<InicioPage>(LanzarConSesion("1002"), 0)), "Soporte y ayuda"));
+            Esperar(() => PaginaVisible is SoporteYAyuda);
+            var soporte = (SoporteYAyuda)PaginaVisible;
             var indicadores = EnUi(() => Campo<StackLayout>(soporte, "IndicatorContainer").Children.Cast<BoxView>().ToList());
-            Assert.Equal(4, indicadores.Count);
+            bool[] Activos() => EnUi(() => indicadores.Select(b => b.Color == Color.FromHex("#01A63E")).ToArray());
+            Assert.Equal(new[] { true, false, false, false }, Activos());
             Deslizar(Campo<CarouselView>(soporte, "carouselView"), 2);
-            Assert.Equal(new[] { false, false, true, false }, EnUi(() => indicadores.Select(b => b.Color == Color.FromHex("#01A63E")).ToArray()));
+            Assert.Equal(new[] { false, false, true, false }, Activos());
 
             var salida = new StringWriter();
             var consola = Console.Out;

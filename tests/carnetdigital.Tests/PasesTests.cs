@@ -21,7 +21,11 @@ namespace carnetdigital.Tests
             var bienvenida = (OnBoarding)EnUi(() => Application.Current.MainPage);
             var omitir = Campo<Button>(bienvenida, "btnomitir");
             Assert.Equal(3, EnUi(() => bienvenida.Boardings.Count));
+            var puntos = EnUi(() => Campo<StackLayout>(bienvenida, "IndicatorContainer").Children.Cast<BoxView>().ToList());
+            bool[] Activos() => EnUi(() => puntos.Select(p => p.Color == Color.FromHex("#96090D")).ToArray());
+            Assert.Equal(new[] { true, false, false }, Activos());
             Pulsar(Boton(bienvenida, "Continuar"));
+            Assert.Equal(new[] { false, true, false }, Activos());
             Pulsar(Boton(bienvenida, "Continuar"));
             Assert.False(EnUi(() => omitir.IsVisible));
             Pulsar(Boton(bienvenida, "Comenzar"));
@@ -39,6 +43,7 @@ namespace carnetdigital.Tests
             Assert.Equal("Facultad De Derecho", tarjetas[1].FacultadDepartamento);
             var indicadores = EnUi(() => mis.IndicatorContainer.Children.Cast<BoxView>().ToList());
             Assert.Equal(2, indicadores.Count);
+            Assert.Equal(Color.FromHex("#96090D"), EnUi(() => indicadores[0].Color));
             Deslizar(Campo<CarouselView>(mis, "cvCarnets"), 1);
             Assert.Equal(Color.FromHex("#96090D"), EnUi(() => indicadores[1].Color));
             Assert.Equal(Color.LightGray, EnUi(() => indicadores[0].Color));
