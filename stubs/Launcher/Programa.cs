@@ -20,10 +20,13 @@ namespace Launcher
         }
 
         /// <summary>
-        /// Starts the activity that the Android head marks as MainLauncher.
+        /// Starts the activity that the Android head marks as MainLauncher, once the app's data
+        /// folder is there.
         /// </summary>
         public static void IniciarAplicacion()
         {
+            // An installed app's data folder always exists on a phone.
+            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create);
             var principal = typeof(carnetdigital.Droid.SplashActivity).Assembly.GetTypes()
                 .Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
             Application.Context.StartActivity(new Intent(Application.Context, principal));
