@@ -33,6 +33,24 @@ namespace carnetdigital.Tests
         }
 
         [Fact]
+        public void SinLaPaginaDeIp_ElIngresoSigueYSeRegistraSinIpPublica()
+        {
+            var ip = System.Environment.GetEnvironmentVariable("CARNET_IPCHECK_URL");
+            System.Environment.SetEnvironmentVariable("CARNET_IPCHECK_URL", ip + "/no-existe");
+            try
+            {
+                Ingresar("ana.ruiz", "Clave#2024");
+                Esperar(() => Application.Current.MainPage is OnBoarding);
+            }
+            finally
+            {
+                System.Environment.SetEnvironmentVariable("CARNET_IPCHECK_URL", ip);
+            }
+            var log = Assert.Single(Almacen()["logs"].AsArray());
+            Assert.Equal(("501", ""), ((string)log["usuarioid"], (string)log["ippublica"]));
+        }
+
+        [Fact]
         public void ClaveEquivocada_LaPaginaSeQuedaConSuError()
         {
             Ingresar("ana.ruiz", "otra");

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Net;
 using System.Net.NetworkInformation;
@@ -8,10 +9,19 @@ namespace carnetdigital.Models
     {
         public static void CrearLogInicioSesion(string UsuarioId, string PersonaId)
         {
-            WebClient pp = new WebClient();
+            using WebClient pp = new WebClient();
 
-            string externalip = pp.DownloadString(System.Environment.GetEnvironmentVariable("CARNET_IPCHECK_URL") ?? "http://checkip.dyndns.org");
-            string ip = externalip.Substring(externalip.LastIndexOf(": ") + 2, externalip.LastIndexOf("</body>") - externalip.LastIndexOf(": ") - 2);
+            // Without the IP page (no network, or another format) the log-in is still recorded, with
+            // an empty public IP.
+            string ip = "";
+            try
+            {
+                string externalip = pp.DownloadString(System.Environment.GetEnvironmentVariable("CARNET_IPCHECK_URL") ?? "http://checkip.dyndns.org");
+                ip = externalip.Substring(externalip.LastIndexOf(": ") + 2, externalip.LastIndexOf("</body>") - externalip.LastIndexOf(": ") - 2);
+            }
+            catch (Exception)
+            {
+            }
 
             var localIps = (from i in NetworkInterface.GetAllNetworkInterfaces()
                             where i.OperationalStatus == OperationalStatus.Up

@@ -16,7 +16,7 @@ namespace carnetdigital.Models
         {
             try
             {
-                string data = "username=" + login.Usuario + "&password=" + login.Password;
+                string data = "username=" + WebUtility.UrlEncode(login.Usuario) + "&password=" + WebUtility.UrlEncode(login.Password);
 
                 var res = ApiRequest.Solicitud(
                     ApiRequest.UrlApiCompleto("Login/authenticateCarnet"),
@@ -37,6 +37,11 @@ namespace carnetdigital.Models
                             }
                             Personaid = DatosUsuario.Personaid;
                         }
+                        else
+                        {
+                            Logged = false;
+                            return;
+                        }
                         Logged = response.estado;
                         Mensaje = response.mensaje;
                         try
@@ -53,6 +58,8 @@ namespace carnetdigital.Models
             }
             catch (Exception ex)
             {
+                Logged = false;
+                Mensaje = ex.Message;
                 Log.CrearLogInicioSesion("ex", ex.Message);
             }
         }

@@ -21,8 +21,7 @@ namespace carnetdigital.Views
             InitializeComponent();
             NavigationPage.SetHasNavigationBar(this, false);
             ConexionInternet.ConnectivityTest();
-            // The handler is never detached, so it keeps firing while the application holds a
-            // reference to this page.
+            // The handler is detached when a log-in replaces this page.
             Application.Current.RequestedThemeChanged += Current_RequestedThemeChanged;
 
 
@@ -159,9 +158,9 @@ namespace carnetdigital.Views
                 if (Connectivity.NetworkAccess == NetworkAccess.Internet)
                 {
 
-                    // Only null is rejected here; an empty or whitespace entry passes on to
-                    // Authenticate, and a cleared field may hold an empty string rather than null.
-                    if (txtUsuario.Text == null || txtPassword.Text == null)
+                    // A field never typed in holds null, and a cleared one an empty string; both
+                    // are rejected here.
+                    if (string.IsNullOrEmpty(txtUsuario.Text) || string.IsNullOrEmpty(txtPassword.Text))
                     {
                         Utilidades.SystemMessagge(2, "¡Espera, faltó algo!", "Para poder ingresar debes digitar tus datos de acceso");
                     }
@@ -220,6 +219,7 @@ namespace carnetdigital.Views
                                        // Replacing MainPage drops this page and its navigation
                                        // stack, so the user cannot go back to login.
                                        Application.Current.MainPage = new OnBoarding();
+                                       Application.Current.RequestedThemeChanged -= Current_RequestedThemeChanged;
                                    }
                                    else
                                    {
