@@ -15,8 +15,8 @@ namespace carnetdigital
     public class InformacionPersonal
     {
         /// <summary>
-        /// Values go into the body exactly as passed. The parsed JSON reply is returned, or null if
-        /// sending, reading or parsing throws.
+        /// The e-mail address is URL-encoded into the body. The parsed JSON reply is returned, or
+        /// null if sending, reading or parsing throws.
         /// </summary>
         public static JObject CrearActualizarCorreo(string personaid, string personacorreoprincipal, string personacorreoprincipalvalidado,
                                                 string usuario, string registroestado)
@@ -24,7 +24,7 @@ namespace carnetdigital
             try
             {
                 JObject response = new JObject();
-                string json = "personaid=" + personaid + "&personacorreoprincipal=" + personacorreoprincipal + "&personacorreoprincipalvalidado=" + personacorreoprincipalvalidado + "&usuario=" + usuario + "&registroestado=" + registroestado;
+                string json = "personaid=" + personaid + "&personacorreoprincipal=" + WebUtility.UrlEncode(personacorreoprincipal) + "&personacorreoprincipalvalidado=" + personacorreoprincipalvalidado + "&usuario=" + usuario + "&registroestado=" + registroestado;
 
                 // The status code is not checked here; any reply body is parsed as a JSON object,
                 // and a non-object body ends in null.
@@ -74,7 +74,7 @@ namespace carnetdigital
             try
             {
                 JObject response = new JObject();
-                string json = "ciudadid=" + ciudadid + "&estrato=" + estrato + "&personaid=" + personaid + "&personaubicaciondireccion=" + personaubicaciondireccion + "&usuario=" + usuario + "&registroestado=" + registroestado;
+                string json = "ciudadid=" + ciudadid + "&estrato=" + estrato + "&personaid=" + personaid + "&personaubicaciondireccion=" + WebUtility.UrlEncode(personaubicaciondireccion) + "&usuario=" + usuario + "&registroestado=" + registroestado;
 
                 using (var streamReader = new StreamReader(ApiRequest.Solicitud(ApiRequest.UrlApiCompleto("InformacionPersonal/CrearActualizarDireccion"), ApiRequest.Post, json).GetResponseStream()))
                 {
@@ -100,9 +100,9 @@ namespace carnetdigital
             try
             {
                 JObject response = new JObject();
-                string json = "personaid=" + personaid + "&personadireccionprimercomponente=" + personadireccionprimercomponente + "&personadireccionsegundocomponente=" + personadireccionsegundocomponente
-                + "&personadirecciontercercomponente=" + personadirecciontercercomponente + "&personadireccioncuartocomponente=" + personadireccioncuartocomponente + "&personadireccionquintocomponente=" + personadireccionquintocomponente + "&personadireccionsextocomponente=" + personadireccionsextocomponente
-            + "&personadireccionseptimocomponente=" + personadireccionseptimocomponente + "&personadireccionoctavocomponente=" + personadireccionoctavocomponente + "&personadireccionnovenocomponente=" + personadireccionnovenocomponente + "&personadirecciondecimocomponente=" + personadirecciondecimocomponente + "&personadireccionundecimocomponente=" + personadireccionundecimocomponente + "&personadireccionduodecimocomponente=" + personadireccionduodecimocomponente + "&usuario=" + usuario + "&registroestado=" + registroestado;
+                string json = "personaid=" + personaid + "&personadireccionprimercomponente=" + WebUtility.UrlEncode(personadireccionprimercomponente) + "&personadireccionsegundocomponente=" + WebUtility.UrlEncode(personadireccionsegundocomponente)
+                + "&personadirecciontercercomponente=" + WebUtility.UrlEncode(personadirecciontercercomponente) + "&personadireccioncuartocomponente=" + WebUtility.UrlEncode(personadireccioncuartocomponente) + "&personadireccionquintocomponente=" + WebUtility.UrlEncode(personadireccionquintocomponente) + "&personadireccionsextocomponente=" + WebUtility.UrlEncode(personadireccionsextocomponente)
+            + "&personadireccionseptimocomponente=" + WebUtility.UrlEncode(personadireccionseptimocomponente) + "&personadireccionoctavocomponente=" + WebUtility.UrlEncode(personadireccionoctavocomponente) + "&personadireccionnovenocomponente=" + WebUtility.UrlEncode(personadireccionnovenocomponente) + "&personadirecciondecimocomponente=" + WebUtility.UrlEncode(personadirecciondecimocomponente) + "&personadireccionundecimocomponente=" + WebUtility.UrlEncode(personadireccionundecimocomponente) + "&personadireccionduodecimocomponente=" + WebUtility.UrlEncode(personadireccionduodecimocomponente) + "&usuario=" + usuario + "&registroestado=" + registroestado;
 
                 using (var streamReader = new StreamReader(ApiRequest.Solicitud(ApiRequest.UrlApiCompleto("InformacionPersonal/CrearComponentesDireccion"), ApiRequest.Post, json).GetResponseStream()))
                 {

@@ -42,8 +42,9 @@ namespace carnetdigital
         public static void CrearSugerencia(int TipoSugerenciaId, string Sugerencia)
         {
             string json = "tiposugerenciaid=" + TipoSugerenciaId.ToString() +
-                                       "&sugerenciadescripcion=" + Sugerencia + "&personaid="+Login.Personaid;
+                                       "&sugerenciadescripcion=" + WebUtility.UrlEncode(Sugerencia) + "&personaid="+Login.Personaid;
             var httpResponse = ApiRequest.Solicitud(ApiRequest.UrlApiCompleto("carnetdigital/SugerenciaCrear"), ApiRequest.Post, json);            
+            httpResponse?.Close();
         }
 
        

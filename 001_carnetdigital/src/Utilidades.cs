@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Net;
 using Newtonsoft.Json.Linq;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
@@ -50,7 +51,7 @@ namespace carnetdigital
             try
             {
                 JObject response = new JObject();
-                string json = "numero=" + numero + "&mensajeSms=" + mensaje;
+                string json = "numero=" + WebUtility.UrlEncode(numero) + "&mensajeSms=" + WebUtility.UrlEncode(mensaje);
 
                 using (var streamReader = new StreamReader(ApiRequest.Solicitud(ApiRequest.UrlApiCompleto("Mensaje/enviarSms"), ApiRequest.Post, json).GetResponseStream()))
                 {
@@ -66,7 +67,7 @@ namespace carnetdigital
         }
 
         /// <summary>
-        /// The subject and body are joined into the request as passed. Returns null on any
+        /// The address, subject and body are URL-encoded into the request. Returns null on any
         /// exception.
         /// </summary>
         public static JObject EnviarCorreo(string correo, string asunto, string mensaje)
@@ -74,7 +75,7 @@ namespace carnetdigital
             try
             {
                 JObject response = new JObject();
-                string json = "correo=" + correo + "&asunto="+ asunto + "&mensajeCorreo=" + mensaje;
+                string json = "correo=" + WebUtility.UrlEncode(correo) + "&asunto="+ WebUtility.UrlEncode(asunto) + "&mensajeCorreo=" + WebUtility.UrlEncode(mensaje);
 
                 using (var streamReader = new StreamReader(ApiRequest.Solicitud(ApiRequest.UrlApiCompleto("Mensaje/enviarCorreo"), ApiRequest.Post, json).GetResponseStream()))
                 {

@@ -27,14 +27,14 @@ namespace carnetdigital.Tests
         {
             Assert.Equal(new[] { "Sugerencia", "Queja", "Felicitación" }, EnUi(() => tipo.ItemsSource.Cast<string>().ToArray()));
             EnUi(() => tipo.SelectedIndex = 1);
-            Escribir(texto, "La app podría tener modo oscuro");
+            Escribir(texto, "Modo oscuro & letra grande + clara");
             Pulsar(Campo<Button>(sugerencias, "btnEnviarSugerencia"));
             var confirmacion = EsperarPopup<ConfirmacionSugerencia>();
             Assert.Equal((-1, ""), EnUi(() => (tipo.SelectedIndex, texto.Text)));
             Pulsar(Campo<Button>(confirmacion, "btnEnviarSugerencia"));
             Assert.Equal("Mensaje enviado exitosamente", Mensaje().titulo);
             var guardada = Assert.Single(Almacen()["sugerencias"].AsArray());
-            Assert.Equal(("2", "La app podría tener modo oscuro", "1002"),
+            Assert.Equal(("2", "Modo oscuro & letra grande + clara", "1002"),
                 ((string)guardada["tiposugerenciaid"], (string)guardada["sugerenciadescripcion"], (string)guardada["personaid"]));
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Net;
 using Newtonsoft.Json.Linq;
 
 namespace carnetdigital.Models
@@ -21,7 +22,7 @@ namespace carnetdigital.Models
             try
             {
 
-                string data = "usuario=" + contacto.Usuario;
+                string data = "usuario=" + WebUtility.UrlEncode(contacto.Usuario);
 
                 var res = ApiRequest.Solicitud(ApiRequest.UrlApiCompleto("PersonaContacto/contacto"),
                     ApiRequest.Get, data);
@@ -46,7 +47,7 @@ namespace carnetdigital.Models
         {
             try
             {
-                string data = "usuario=" + usuario + "&contrasenaNueva=" + nuevaContraseña;
+                string data = "usuario=" + WebUtility.UrlEncode(usuario) + "&contrasenaNueva=" + WebUtility.UrlEncode(nuevaContraseña);
 
                 var res = ApiRequest.Solicitud(ApiRequest.UrlApiCompleto("login/cambioDeContrasena"),
                     ApiRequest.Post, data);
