@@ -53,8 +53,7 @@ namespace carnetdigital.Models
         public CarouselCarnets()
         {
             // Any failure inside, including the null record, a missing field or an unparsable
-            // flag, is caught and dropped. The lists then keep whatever was added before the
-            // failure, and InfoCarouselCarnet may be partly filled.
+            // flag, is caught; the cards and name lists are then left empty, like lista.
             try
             {
                 colorFrame = "";
@@ -85,9 +84,8 @@ namespace carnetdigital.Models
                 }
 
                 // Takes the first character of the first name and of the first surname, for
-                // example "Ana" and "Ruiz" give "AR". An empty name throws here and ends the build
-                // with no cards.
-                string PersonaInicales = _data1["Data"]["PersonaPrimerNombre"].ToString().Substring(0, 1) + _data1["Data"]["PersonaPrimerApellido"].ToString().Substring(0, 1);
+                // example "Ana" and "Ruiz" give "AR". An empty name gives a blank in its place.
+                string PersonaInicales = _data1["Data"]["PersonaPrimerNombre"].ToString().PadRight(1).Substring(0, 1) + _data1["Data"]["PersonaPrimerApellido"].ToString().PadRight(1).Substring(0, 1);
                 // Each flag is read from a different key than its variable name suggests.
                 // estudiante holds estadoEgresado and fills dataEgresados, and egresado holds
                 // estadoEstudiante and fills dataEstudiantes. The pairs match up, so the right
@@ -460,6 +458,11 @@ namespace carnetdigital.Models
             }
             catch (Exception e)
             {
+                // A half-built list is dropped whole, so no unbound card is shown and the name
+                // lists stay in step with lista.
+                InfoCarouselCarnet?.Clear();
+                NombresCarreras.Clear();
+                NombresRol.Clear();
 
             }
 

@@ -269,8 +269,8 @@ namespace carnetdigital.Views
             bool estadoDocente = Convert.ToBoolean((string)InfoPersona["Data"]["estadoDocente"]);
             string tipoIdentificacion = (string)InfoPersona["Data"]["TipoDocumentoAbreviatura"];
             // The initials take the first character of the first name and the first surname. An
-            // empty name throws here.
-            Iniciales = InfoPersona["Data"]["PersonaPrimerNombre"].ToString().Substring(0, 1) + InfoPersona["Data"]["PersonaPrimerApellido"].ToString().Substring(0, 1);
+            // empty name gives a blank in its place.
+            Iniciales = InfoPersona["Data"]["PersonaPrimerNombre"].ToString().PadRight(1).Substring(0, 1) + InfoPersona["Data"]["PersonaPrimerApellido"].ToString().PadRight(1).Substring(0, 1);
             // The arrays start empty, so a role whose flag is false adds no cards and its loop
             // runs zero times.
             JArray dataEgresado = new JArray();

@@ -51,15 +51,15 @@ namespace carnetdigital.Views
                     throw new Exception("API");
                 } 
                 // Takes the first letter of the first name and the first surname; an empty name
-                // throws here and the catch leaves the rest of the page unfilled.
+                // gives a blank in its place.
                 String inicial =
-                info["Data"]["PersonaPrimerNombre"].ToString().Substring(0, 1)+
-                info["Data"]["PersonaPrimerApellido"].ToString().Substring(0, 1);
+                info["Data"]["PersonaPrimerNombre"].ToString().PadRight(1).Substring(0, 1)+
+                info["Data"]["PersonaPrimerApellido"].ToString().PadRight(1).Substring(0, 1);
 
-                String rutaimagen=(string)info["Data"]["rutafoto"];
+                String rutaimagen=(string)info["Data"]["rutafoto"] ?? "";
 
                 // An extension of three or four characters after the last dot (".jpg", ".jpeg")
-                // counts as a photo; a null path throws and skips all fields below.
+                // counts as a photo; a null path counts as no photo.
                 int lastindex = rutaimagen.LastIndexOf(".");
                 // && binds tighter than ||, so this reads as two whole conditions: (dot found and
                 // 4 chars from it) or (dot found and 5 chars from it).
