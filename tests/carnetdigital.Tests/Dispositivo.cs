@@ -213,6 +213,18 @@ namespace carnetdigital.Tests
         /// </summary>
         public static void Deslizar(CarouselView carrusel, int posicion) => EnUi(() => carrusel.Position = posicion);
 
+        /// <summary>
+        /// A drag straight down by that much on the view that takes the pan gesture.
+        /// </summary>
+        public static void Arrastrar(Element raiz, double y) => EnUi(() =>
+        {
+            var vista = Buscar<View>(raiz, v => v.GestureRecognizers.OfType<PanGestureRecognizer>().Any());
+            IPanGestureController pan = vista.GestureRecognizers.OfType<PanGestureRecognizer>().First();
+            pan.SendPanStarted(vista, 1);
+            pan.SendPan(vista, 0, y, 1);
+            pan.SendPanCompleted(vista, 1);
+        });
+
         public static void Escribir(InputView entrada, string texto) => EnUi(() => entrada.Text = texto);
 
         public static Page PaginaVisible => EnUi(() =>

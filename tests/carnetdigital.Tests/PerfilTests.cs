@@ -43,22 +43,27 @@ namespace carnetdigital.Tests
             Assert.Equal("CL 5 # 10 - 20", Fila("direccion"));
             Assert.Equal("POPAYAN", Fila("barrio"));
             Assert.Equal("AR", EnUi(() => Campo<Label>(perfil, "labelPerfil").Text));
+
+            Restablecer();
+            perfil = Pestana<PerfilPage>(LanzarConSesion("1003"), 3);
+            Assert.Equal(("Lucia  Torres Muñoz", "lucia.torres@correo.example"), (Fila("nombre"), Fila("correo")));
+            Assert.Equal("LT", EnUi(() => Campo<Label>(perfil, "labelPerfil").Text));
         }
 
         [Fact]
         public void CambiarElCorreo_ConElCodigoDelCorreoLoGuardaYLoMuestra()
         {
             var editar = Editar<EditarCorreoPage>("correo");
-            Escribir(Campo<Entry>(editar, "correo"), "ana.nueva@correo.example");
+            Escribir(Campo<Entry>(editar, "correo"), "ana+nueva@correo.example");
             Pulsar(Boton(editar, "Siguiente"));
             var (codigo, destino) = UltimoCodigo();
-            Assert.Equal("ana.nueva@correo.example", destino);
+            Assert.Equal("ana+nueva@correo.example", destino);
             EscribirCodigo(editar, codigo);
             Pulsar(Boton(editar, "Confirmar"));
             Assert.Equal("Código correcto", Mensaje().titulo);
-            Assert.Equal("ana.nueva@correo.example", Fila("correo"));
+            Assert.Equal("ana+nueva@correo.example", Fila("correo"));
             Abrir();
-            Assert.Equal("ana.nueva@correo.example", Fila("correo"));
+            Assert.Equal("ana+nueva@correo.example", Fila("correo"));
         }
 
         [Fact]
@@ -71,6 +76,11 @@ namespace carnetdigital.Tests
             Pulsar(Boton(editar, "Siguiente"));
             Assert.Equal("Para poder enviar el código de verificacion escribe un correo válido", Mensaje().mensaje);
             Escribir(Campo<Entry>(editar, "correo"), "ana.nueva@correo.example");
+            DetenerServidor();
+            Pulsar(Boton(editar, "Siguiente"));
+            Assert.Equal("No pudimos enviar el código, intentalo mas tarde 😅", Mensaje().titulo);
+            Assert.True(EnUi(() => Campo<Grid>(editar, "gridPaso1").IsVisible));
+            IniciarServidor();
             Pulsar(Boton(editar, "Siguiente"));
             var codigo = UltimoCodigo().codigo;
             EscribirCodigo(editar, codigo == "111111" ? "222222" : "111111");
@@ -83,6 +93,8 @@ namespace carnetdigital.Tests
         [Fact]
         public void CambiarElCelular_ConOtroPaisYElCodigoDelSmsLoGuarda()
         {
+            Arrastrar(Editar<EditarCelularPage>("celular"), 100);
+            Esperar(() => PopupArriba == null);
             var editar = Editar<EditarCelularPage>("celular");
             Tocar(Buscar<Label>(editar, l => l.Text == "Cambiar"));
             var paises = EsperarPopup<Paises>();
@@ -97,6 +109,11 @@ namespace carnetdigital.Tests
             Pulsar(Boton(editar, "Siguiente"));
             Assert.Equal("Para poder enviar el código de verificacion escribe un número de celular válido", Mensaje().mensaje);
             Escribir(Campo<Entry>(editar, "txtcelular"), "0991234567");
+            DetenerServidor();
+            Pulsar(Boton(editar, "Siguiente"));
+            Assert.Equal("No pudimos enviar el código, intentalo mas tarde 😅", Mensaje().titulo);
+            Assert.True(EnUi(() => Campo<Grid>(editar, "gridPaso1").IsVisible));
+            IniciarServidor();
             Pulsar(Boton(editar, "Siguiente"));
             var (codigo, destino) = UltimoCodigo();
             Assert.Equal("0991234567", destino);
@@ -119,6 +136,10 @@ namespace carnetdigital.Tests
             Assert.Equal("Rellene todos los campos obligatorios denotados con un asterisco rojo.", Mensaje().titulo);
             Assert.Equal(Color.FromHex("#E73F3F"), EnUi(() => Campo<Xamarin.Forms.PancakeView.PancakeView>(editar, "dpt").BorderColor));
 
+            Elegir("Departamento", "VALLE DEL CAUCA");
+            Elegir("Ciudad", "CALI");
+            Elegir("Departamento", "CAUCA");
+            Assert.Null(EnUi(() => Campo<BorderlessPicker>(editar, "Ciudad").SelectedItem));
             Elegir("Departamento", "VALLE DEL CAUCA");
             Assert.Equal(new[] { "CALI" }, EnUi(() => Campo<BorderlessPicker>(editar, "Ciudad").ItemsSource.Cast<string>().ToArray()));
             Elegir("Ciudad", "CALI");

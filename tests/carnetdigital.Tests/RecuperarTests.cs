@@ -49,9 +49,10 @@ namespace carnetdigital.Tests
             EscribirCodigo(recuperar, codigo);
             Pulsar(Boton(recuperar, "Continuar"));
             Assert.True(Visible("Page4"));
-            Escribir(Campo<Entry>(recuperar, "txtPassword"), "Nueva#2025");
-            Escribir(Campo<Entry>(recuperar, "txtPassword2"), "Nueva#2025");
+            Escribir(Campo<Entry>(recuperar, "txtPassword"), "Nueva&2025+");
+            Escribir(Campo<Entry>(recuperar, "txtPassword2"), "Nueva&2025+");
             Pulsar(Boton(recuperar, "Cambiar contraseña"));
+            Assert.Equal("Nueva&2025+", (string)Almacen()["usuarios"][0]["Password"]);
 
             var exito = EsperarPopup<PopupMessageBtn>();
             Pulsar(Campo<Button>(exito, "btnFunction"));
@@ -59,7 +60,7 @@ namespace carnetdigital.Tests
 
             IniciarSesion(login, "ana.ruiz", "Clave#2024");
             Esperar(() => Campo<Span>(login, "spanError").Text == "Usuario o contraseña invalido.");
-            IniciarSesion(login, "ana.ruiz", "Nueva#2025");
+            IniciarSesion(login, "ana.ruiz", "Nueva&2025+");
             Esperar(() => Application.Current.MainPage is OnBoarding);
         }
 
@@ -69,7 +70,12 @@ namespace carnetdigital.Tests
             Buscar("carlos.perez");
             Pulsar(Boton(recuperar, "Siguiente"));
             Assert.Equal("Alto!", Mensaje().titulo);
+            DetenerServidor();
             Enviar("emailRadioButton");
+            Assert.Equal("Upss!", Mensaje().titulo);
+            Assert.True(Visible("Page2"));
+            IniciarServidor();
+            Pulsar(Boton(recuperar, "Siguiente"));
             var (codigo, destino) = UltimoCodigo();
             Assert.Equal("carlos.perez@correo.example", destino);
             Pulsar(Boton(recuperar, "Enviar un nuevo código"));

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using carnetdigital.Models;
+using Newtonsoft.Json.Linq;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Essentials;
@@ -60,6 +61,7 @@ namespace carnetdigital.Popup
                     }
                     break;
                 case GestureStatus.Running:
+                    lastPanY = e.TotalY;
                     if (lastPanY > 75)
                     {
                         await BottomToolbar.TranslateTo(0, 260, duration, Easing.SinIn);
@@ -119,12 +121,14 @@ namespace carnetdigital.Popup
                 token = GenerarToken();
                 try
                 {
+                    if (Utilidades.EnviarSms(celular, $"Instituto Alfa Informa:\n\nSu codigo de confirmacion es {token}\n\nSi usted no ha solicitado esta acción, por favor ignore este mensaje")?["estado"]?.Value<bool>() != true)
+                        throw new Exception("No pudimos enviar el código, intentalo mas tarde 😅");
                     Utilidades.SystemMessagge(1, "Código enviado", "Revisa las últimas notificaciones del dispositivo y copia el código de verificación.");
-                    Utilidades.EnviarSms(celular, $"Instituto Alfa Informa:\n\nSu codigo de confirmacion es {token}\n\nSi usted no ha solicitado esta acción, por favor ignore este mensaje");
                 }
                 catch (Exception ex)
                 {
                     Utilidades.SystemMessagge(2, ex.Message);
+                    return;
                 }
                 this.boxViewContainer.IsVisible = false;
                 this.boxViewContainer2.IsVisible = true;
@@ -161,7 +165,8 @@ namespace carnetdigital.Popup
             try
             {
                 token = GenerarToken();
-                Utilidades.EnviarSms(celular, "Hemos recibido una solicitud para registrar/actualizar el número de celular de su perfil en el Instituto Alfa.\n Si usted no ha solicitado esta acción, por favor ignore este mensaje. \nCodigo de confirmación:" + token);
+                if (Utilidades.EnviarSms(celular, "Hemos recibido una solicitud para registrar/actualizar el número de celular de su perfil en el Instituto Alfa.\n Si usted no ha solicitado esta acción, por favor ignore este mensaje. \nCodigo de confirmación:" + token)?["estado"]?.Value<bool>() != true)
+                    throw new Exception("No pudimos enviar el código, intentalo mas tarde 😅");
                 Utilidades.SystemMessagge(1, "Nuevo código enviado", "Revisa las últimas notificaciones del dispositivo y copia el código de verificación.");
             }
             catch (Exception ex)
@@ -317,7 +322,7 @@ namespace carnetdigital.Popup
                 this.frameentry6.BorderColor = Color.FromHex("#DBDBDB");
 
             }
-            if (String.IsNullOrWhiteSpace(entryNumero.Text) && e.OldTextValue.Length <= e.NewTextValue.Length){
+            if (String.IsNullOrWhiteSpace(entryNumero.Text) && (e.OldTextValue ?? "").Length <= e.NewTextValue.Length){
                 return;
             }
             if (entryNumero.Text.Length >= entryNumero.MaxLength)

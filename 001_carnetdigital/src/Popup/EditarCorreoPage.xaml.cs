@@ -8,6 +8,7 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -98,13 +99,15 @@ namespace carnetdigital.Popup
                     token = GenerarToken();
                     try
                     {
-                       carnetdigital.Utilidades.EnviarCorreo(email, "Actualización de correo", "Hemos recibido una solicitud para registrar/actualizar su correo electronico de su perfil en la Institución Ejemplar. <br>Si usted no ha solicitado esta acción, por favor ignore este mensaje. <br>Codigo de confirmación:" + token);
+                       if (carnetdigital.Utilidades.EnviarCorreo(email, "Actualización de correo", "Hemos recibido una solicitud para registrar/actualizar su correo electronico de su perfil en la Institución Ejemplar. <br>Si usted no ha solicitado esta acción, por favor ignore este mensaje. <br>Codigo de confirmación:" + token)?["estado"]?.Value<bool>() != true)
+                           throw new Exception("No pudimos enviar el código, intentalo mas tarde 😅");
                        carnetdigital.Utilidades.SystemMessagge(1, "Código enviado", "Revisa las últimas notificaciones del dispositivo y copia el código de verificación.");
                   
                     }
                     catch (Exception ex)
                     {
                        carnetdigital.Utilidades.SystemMessagge(2, ex.Message);
+                       return;
                     }
                     gridPaso1.IsVisible = false;
                     gridPaso2.IsVisible = true;
@@ -156,8 +159,9 @@ namespace carnetdigital.Popup
             try
             {
                 token = GenerarToken();
-                carnetdigital.Utilidades.EnviarCorreo(email, "Actualizacion de correo", "Hemos recibido una solicitud para  registrar/actualizar su correo electronico de su perfil<br>" +
-                              "Su codigo de confirmacion es:" + token + "<br>" + "Si usted no ha solicitado esta acción, por favor ignore este mensaje");
+                if (carnetdigital.Utilidades.EnviarCorreo(email, "Actualizacion de correo", "Hemos recibido una solicitud para  registrar/actualizar su correo electronico de su perfil<br>" +
+                              "Su codigo de confirmacion es:" + token + "<br>" + "Si usted no ha solicitado esta acción, por favor ignore este mensaje")?["estado"]?.Value<bool>() != true)
+                    throw new Exception("No pudimos enviar el código, intentalo mas tarde 😅");
                 carnetdigital.Utilidades.SystemMessagge(1, "Nuevo código enviado", "Revisa las últimas notificaciones del dispositivo y copia el código de verificación.");
             }
             catch (Exception ex)
@@ -304,7 +308,7 @@ namespace carnetdigital.Popup
 
 
 
-            if (string.IsNullOrWhiteSpace(entry.Text) && e.OldTextValue.Length <= e.NewTextValue.Length)
+            if (string.IsNullOrWhiteSpace(entry.Text) && (e.OldTextValue ?? "").Length <= e.NewTextValue.Length)
                 return;
 
             // if this is the maximum length, we're moving to next entry

@@ -424,11 +424,12 @@ namespace carnetdigital.Popup
 
         void Ciudad_SelectedIndexChanged(object sender, EventArgs e)
         {
-            String ciudad = Ciudad.SelectedItem.ToString();
+            // A department change clears the selection, and the city id with it.
+            String ciudad = Ciudad.SelectedItem?.ToString();
             // Must look up in the ListCiudades loaded for the current department. The names shown
             // in the city picker come from that same list.
             Ciudad ciu = ListCiudades.Find(c => c.Ciudadnombre == ciudad);
-            String idciudad = ciu.Ciudadid;
+            String idciudad = ciu?.Ciudadid;
             idCiudad = idciudad;
         }
 

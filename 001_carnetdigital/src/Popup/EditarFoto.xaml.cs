@@ -68,9 +68,9 @@ namespace carnetdigital.Popup
 
                 case GestureStatus.Running:
 
-                    // Only the pan's starting offset is compared, so a drag that began more than
-                    // 75 units down slides the sheet 260 units away and closes the popup; lastPanY
-                    // is never updated while running.
+                    // A drag more than 75 units down slides the sheet 260 units away and closes the
+                    // popup.
+                    lastPanY = e.TotalY;
                     if (lastPanY > 75)
                     {
 

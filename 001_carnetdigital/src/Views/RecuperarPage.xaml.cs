@@ -332,7 +332,7 @@ namespace carnetdigital.Views
                 frameentry6.BorderColor = Color.FromHex("#DBDBDB");
             }
             // Verifica si el texto del Entry actual está vacío sin que se haya borrado nada
-            if (string.IsNullOrWhiteSpace(currentEntry.Text) && e.OldTextValue.Length <= e.NewTextValue.Length)
+            if (string.IsNullOrWhiteSpace(currentEntry.Text) && (e.OldTextValue ?? "").Length <= e.NewTextValue.Length)
             {
                 return; // No hace nada si el Entry está vacío y la longitud no disminuye
             }
@@ -379,13 +379,13 @@ namespace carnetdigital.Views
                 contacto = Models.RecuperarContraseña.ObtenerContacto(new Models.ContactoRequest(txtUsuario.Text.ToLower()));
                 if (contacto != null)
                 {
-                    numero = contacto["Personatelefonoprincipal"].Value<string>();
-                    spanNumero.Text = numero.Substring(numero.Length - 2);
+                    numero = contacto["Personatelefonoprincipal"]?.Value<string>() ?? "";
+                    spanNumero.Text = numero.Substring(Math.Max(numero.Length - 2, 0));
 
-                    correo = contacto["Personacorreoprincipal"].Value<string>();
-                    spanEmailInicial.Text = correo.Substring(0, 1);
+                    correo = contacto["Personacorreoprincipal"]?.Value<string>() ?? "";
+                    spanEmailInicial.Text = correo.PadRight(1).Substring(0, 1);
                     var index = correo.IndexOf('@');
-                    spanEmailFinal.Text = correo.Substring(index - 1, 1) + "@" + correo.Substring(index + 1);
+                    spanEmailFinal.Text = index > 0 ? correo.Substring(index - 1, 1) + "@" + correo.Substring(index + 1) : "";
                     Page1.IsVisible = false;
                     Page2.IsVisible = true;
                     bv2.BackgroundColor = Color.Green;
@@ -424,7 +424,7 @@ namespace carnetdigital.Views
                     respuesta = Utilidades.EnviarCorreo(correo, "RECUPERAR CONTRASEÑA", $"Hemos recibido una solicitud para recuperar la contraseña de su cuenta del Instituto Horizonte.<br>Su codigo de confirmacion es:{token}<br>Si usted no ha solicitado esta acción, por favor ignore este mensaje");
 
                 }
-                if (respuesta["estado"].Value<bool>())
+                if (respuesta?["estado"]?.Value<bool>() == true)
                 {
                     Page2.IsVisible = false;
                     Page3.IsVisible = true;
@@ -470,7 +470,7 @@ namespace carnetdigital.Views
                 //cambiar contraseña en la DB
                 JsonCambio = RecuperarContraseña.CambioContraseña(txtUsuario.Text.ToLower(), txtPassword.Text);
 
-                if (JsonCambio["estado"].Value<bool>() == true)
+                if (JsonCambio?["estado"]?.Value<bool>() == true)
                 {
                     limpiar();
                     LoginPage login = new LoginPage();
@@ -513,14 +513,18 @@ namespace carnetdigital.Views
                 }
                 token = (100000 + BitConverter.ToUInt32(bytes, 0) % 900000).ToString();
                 
+                JObject respuesta;
                 if(smsRadioButton.IsChecked)
                 {
-                    Utilidades.EnviarSms(numero, "Obvenex Informa:\n\nSu codigo de confirmacion es " + token + "\n\nSi usted no ha solicitado esta acción, por favor ignore este mensaje");
+                    respuesta = Utilidades.EnviarSms(numero, "Obvenex Informa:\n\nSu codigo de confirmacion es " + token + "\n\nSi usted no ha solicitado esta acción, por favor ignore este mensaje");
                 }
                 else{
-                    Utilidades.EnviarCorreo(correo, "RECUPERAR CONTRASEÑA", "Hemos recibido una solicitud para recuperar la contraseña de su cuenta de la Universidad Ejemplo.<br>Su codigo de confirmacion es:" + token + "<br>Si usted no ha solicitado esta acción, por favor ignore este mensaje");
+                    respuesta = Utilidades.EnviarCorreo(correo, "RECUPERAR CONTRASEÑA", "Hemos recibido una solicitud para recuperar la contraseña de su cuenta de la Universidad Ejemplo.<br>Su codigo de confirmacion es:" + token + "<br>Si usted no ha solicitado esta acción, por favor ignore este mensaje");
                 }
-                Utilidades.SystemMessagge(1, "Nuevo código enviado", "Revisa las últimas notificaciones del dispositivo.");
+                if (respuesta?["estado"]?.Value<bool>() == true)
+                    Utilidades.SystemMessagge(1, "Nuevo código enviado", "Revisa las últimas notificaciones del dispositivo.");
+                else
+                    Utilidades.SystemMessagge(2, "Upss!", "No pudimos enviar el mensaje por el metodo seleccionado por favor selecciona otro matodo o intentalo mas tarde 😅");
             }
         }
 
