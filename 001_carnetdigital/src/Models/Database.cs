@@ -95,6 +95,9 @@ namespace carnetdigital.Models
         {
             string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "aplicacion.db3");
 
+            // the connection is closed first, so nothing is left bound to the deleted file
+            _database?.Close();
+
             // remove the file if it exists
             if (File.Exists(path))
             {

@@ -104,7 +104,7 @@ namespace carnetdigital.Popup
 
         protected override Task OnDisappearingAnimationBeginAsync()
         {
-            return Content.FadeTo(1);
+            return Content.FadeTo(0);
         }
 
         #region Public Methods

@@ -63,9 +63,7 @@ namespace carnetdigital.Popup
         }
         protected override Task OnDisappearingAnimationBeginAsync()
         {
-            // Fading to 1 on close leaves the content fully opaque, so the popup is removed
-            // without fading out.
-            return Content.FadeTo(1);
+            return Content.FadeTo(0);
         }
         public void Close()
         {

@@ -45,7 +45,7 @@ namespace carnetdigital.Popup
 
         protected override Task OnDisappearingAnimationBeginAsync()
         {
-            return Content.FadeTo(1, 250);
+            return Content.FadeTo(0, 250);
         }
 
         public void Close()

@@ -63,7 +63,7 @@ namespace carnetdigital.Popup
 
         protected override Task OnDisappearingAnimationBeginAsync()
         {
-            return Content.FadeTo(1, 250);
+            return Content.FadeTo(0, 250);
         }
         /// <summary>
         /// This is a public entry point so other code can dismiss the popup.

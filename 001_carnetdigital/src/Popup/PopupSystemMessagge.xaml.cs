@@ -92,7 +92,7 @@ namespace carnetdigital.Popup
 
         protected override async Task OnDisappearingAnimationBeginAsync()
         {
-            await Content.FadeTo(1, 250);
+            await Content.FadeTo(0, 250);
         }
 
         #region callbacks

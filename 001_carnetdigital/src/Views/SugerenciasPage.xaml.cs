@@ -22,8 +22,8 @@ namespace carnetdigital.Views
         public SugerenciasPage()
         {
 
-            // Any failure while building the page or loading categories is swallowed, leaving an
-            // empty picker.
+            // A failure while building the page or loading categories leaves an empty picker and
+            // tells the user.
             try
             {
                 InitializeComponent();
@@ -36,7 +36,7 @@ namespace carnetdigital.Views
             }
             catch (Exception)
             {
-
+                Utilidades.SystemMessagge(2, "🤔 Ups... Ha ocurrido un error, intenta mas tarde.");
 
             }
         }

@@ -15,6 +15,8 @@ namespace carnetdigital.Droid
     [Activity(Label = "MiPase", MainLauncher = true, Icon = "@mipmap/ic_Mipase", Theme = "@style/MainTheme.Splash", NoHistory = true)]
     public class SplashActivity : Activity
     {
+        int arranque;
+
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
@@ -25,14 +27,22 @@ namespace carnetdigital.Droid
             base.OnResume();
             SetContentView(2131427485); 
             // The wait runs off the UI thread so the splash layout can draw first; each resume
-            // starts another timer.
-            new System.Threading.Tasks.Task(() => { SimulateStartup(); }).Start();
+            // starts a timer, and only the latest one not followed by a pause starts MainActivity.
+            int este = ++arranque;
+            new System.Threading.Tasks.Task(() => { SimulateStartup(este); }).Start();
         }
 
-        async void SimulateStartup()
+        protected override void OnPause()
+        {
+            base.OnPause();
+            arranque++;
+        }
+
+        async void SimulateStartup(int este)
         {
             await System.Threading.Tasks.Task.Delay(1700);
-            StartActivity(new Intent(Application.Context, typeof(MainActivity)));
+            if (este == arranque)
+                StartActivity(new Intent(Application.Context, typeof(MainActivity)));
         }
 
     }
