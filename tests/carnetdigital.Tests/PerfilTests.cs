@@ -32,6 +32,20 @@ namespace carnetdigital.Tests
             return EsperarPopup<T>();
         }
 
+        /// <summary>
+        /// With the server down, "Siguiente" says the code was not sent and stays on step one;
+        /// with it back, the code goes out.
+        /// </summary>
+        void SinServidorNoPasaDelPaso1(Rg.Plugins.Popup.Pages.PopupPage editar)
+        {
+            DetenerServidor();
+            Pulsar(Boton(editar, "Siguiente"));
+            Assert.Equal("No pudimos enviar el código, intentalo mas tarde 😅", Mensaje().titulo);
+            Assert.True(EnUi(() => Campo<Grid>(editar, "gridPaso1").IsVisible));
+            IniciarServidor();
+            Pulsar(Boton(editar, "Siguiente"));
+        }
+
         [Fact]
         public void ElPerfil_MuestraLosDatosDeLaPersona()
         {
@@ -76,12 +90,7 @@ namespace carnetdigital.Tests
             Pulsar(Boton(editar, "Siguiente"));
             Assert.Equal("Para poder enviar el código de verificacion escribe un correo válido", Mensaje().mensaje);
             Escribir(Campo<Entry>(editar, "correo"), "ana.nueva@correo.example");
-            DetenerServidor();
-            Pulsar(Boton(editar, "Siguiente"));
-            Assert.Equal("No pudimos enviar el código, intentalo mas tarde 😅", Mensaje().titulo);
-            Assert.True(EnUi(() => Campo<Grid>(editar, "gridPaso1").IsVisible));
-            IniciarServidor();
-            Pulsar(Boton(editar, "Siguiente"));
+            SinServidorNoPasaDelPaso1(editar);
             var codigo = UltimoCodigo().codigo;
             EscribirCodigo(editar, codigo == "111111" ? "222222" : "111111");
             Pulsar(Boton(editar, "Confirmar"));
@@ -109,12 +118,7 @@ namespace carnetdigital.Tests
             Pulsar(Boton(editar, "Siguiente"));
             Assert.Equal("Para poder enviar el código de verificacion escribe un número de celular válido", Mensaje().mensaje);
             Escribir(Campo<Entry>(editar, "txtcelular"), "0991234567");
-            DetenerServidor();
-            Pulsar(Boton(editar, "Siguiente"));
-            Assert.Equal("No pudimos enviar el código, intentalo mas tarde 😅", Mensaje().titulo);
-            Assert.True(EnUi(() => Campo<Grid>(editar, "gridPaso1").IsVisible));
-            IniciarServidor();
-            Pulsar(Boton(editar, "Siguiente"));
+            SinServidorNoPasaDelPaso1(editar);
             var (codigo, destino) = UltimoCodigo();
             Assert.Equal("0991234567", destino);
             EscribirCodigo(editar, codigo);
