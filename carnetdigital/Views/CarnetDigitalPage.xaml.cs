@@ -16,7 +16,7 @@ public partial class CarnetDigitalPage : TabbedPage
 	public CarnetDigitalPage()
 	{
 		InitializeComponent();
-		base.CurrentPageChanged += delegate(object sender, EventArgs args)
+		CurrentPageChanged += delegate(object sender, EventArgs args)
 		{
 			ChangeTabIcon();
 		};
@@ -27,9 +27,9 @@ public partial class CarnetDigitalPage : TabbedPage
 		InitializeComponent();
 		// index must be 0 to 3, or Children[index] throws. Setting CurrentPage before the handler
 		// is attached means ChangeTabIcon runs once, explicitly, below.
-		base.CurrentPage = base.Children[index];
+		CurrentPage = Children[index];
 		ChangeTabIcon();
-		base.CurrentPageChanged += delegate(object sender, EventArgs args)
+		CurrentPageChanged += delegate(object sender, EventArgs args)
 		{
 			ChangeTabIcon();
 		};
@@ -44,11 +44,11 @@ public partial class CarnetDigitalPage : TabbedPage
 	{
 		// Both arrays follow the XAML tab order. Each array index equals the tab's position in
 		// Children, so reordering the tabs needs both arrays reordered too.
-		string[] array = new string[4] { "home.png", "logo4.png", "message.png", "logo1.png" };
-		string[] array2 = new string[4] { "home_icon_selected.png", "logo4_selected.png", "message_selected.png", "logo1_selected.png" };
-		for (int i = 0; i < base.Children.Count; i++)
+		string[] iconos = { "home.png", "logo4.png", "message.png", "logo1.png" };
+		string[] iconosSeleccionados = { "home_icon_selected.png", "logo4_selected.png", "message_selected.png", "logo1_selected.png" };
+		for (int i = 0; i < Children.Count; i++)
 		{
-			if (base.CurrentPage == base.Children[i])
+			if (CurrentPage == Children[i])
 			{
 				switch (i)
 				{
@@ -81,11 +81,11 @@ public partial class CarnetDigitalPage : TabbedPage
 				}
 				// This still runs after MainPage is replaced, so the icons are updated on a page
 				// that is no longer shown.
-				base.Children[i].IconImageSource = array2[i];
+				Children[i].IconImageSource = iconosSeleccionados[i];
 			}
 			else
 			{
-				base.Children[i].IconImageSource = array[i];
+				Children[i].IconImageSource = iconos[i];
 			}
 		}
 	}
