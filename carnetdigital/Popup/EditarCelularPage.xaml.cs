@@ -18,16 +18,16 @@ namespace carnetdigital.Popup
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class EditarCelularPage : PopupPage
     {
-        private string iu;
+        private string _logoUrl;
         public string LogoUrl
         {
-            get => iu;
+            get => _logoUrl;
             set
             {
-                if (string.Equals(iu, value, StringComparison.Ordinal))
+                if (string.Equals(_logoUrl, value, StringComparison.Ordinal))
                     return;
 
-                iu = value;
+                _logoUrl = value;
                 OnPropertyChanged(nameof(LogoUrl));
             }
         }

@@ -16,31 +16,31 @@ namespace carnetdigital.Popup
 
         public string LogoUrl
         {
-            get { return lj; }
+            get { return _logoUrl; }
             set
             {
                 // Ordinal equality skips the change notification when the value is the same, so
                 // the bound image is not reloaded.
-                if (string.Equals(lj, value, StringComparison.Ordinal))
+                if (string.Equals(_logoUrl, value, StringComparison.Ordinal))
                 {
                     return;
                 }
 
-                lj = value;
+                _logoUrl = value;
                 OnPropertyChanged("LogoUrl");
             }
         }
         public string LogoUrl2
         {
-            get { return lk; }
+            get { return _logoUrl2; }
             set
             {
-                if (string.Equals(lk, value, StringComparison.Ordinal))
+                if (string.Equals(_logoUrl2, value, StringComparison.Ordinal))
                 {
                     return;
                 }
 
-                lk = value;
+                _logoUrl2 = value;
                 OnPropertyChanged("LogoUrl2");
             }
         }
@@ -150,8 +150,8 @@ namespace carnetdigital.Popup
 
         #region Variables
 
-        string lj;
-        string lk;
+        string _logoUrl;
+        string _logoUrl2;
 
         private bool isBackdropTapEnabled = true;
         private double lastPanY;
