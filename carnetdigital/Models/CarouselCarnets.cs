@@ -71,30 +71,26 @@ namespace carnetdigital.Models
                 // than holding the earlier person's entries.
                 NombresCarreras = new List<String>();
                 NombresRol = new List<String>();
-                Persona _resPersona = new Persona();
-                JObject _data1 = _resPersona.ConsultarPersona(Login.Personaid);
-                CarouselCarnetsData = _data1;
+                Persona persona = new Persona();
+                JObject infoPersona = persona.ConsultarPersona(Login.Personaid);
+                CarouselCarnetsData = infoPersona;
                 InfoCarouselCarnet = new ObservableCollection<InfoCarouselCarnets>();
                 // lista is replaced with an empty collection here, so if the build throws,
                 // AddIndicatorViews adds no indicators.
                 lista = new ObservableCollection<InfoCarouselCarnets>();
-                if (_data1 == null)
+                if (infoPersona == null)
                 {
                     throw new Exception("API");
                 }
 
                 // Takes the first character of the first name and of the first surname, for
                 // example "Ana" and "Ruiz" give "AR". An empty name gives a blank in its place.
-                string PersonaInicales = _data1["Data"]["PersonaPrimerNombre"].ToString().PadRight(1).Substring(0, 1) + _data1["Data"]["PersonaPrimerApellido"].ToString().PadRight(1).Substring(0, 1);
-                // Each flag is read from a different key than its variable name suggests.
-                // estudiante holds estadoEgresado and fills dataEgresados, and egresado holds
-                // estadoEstudiante and fills dataEstudiantes. The pairs match up, so the right
-                // array is loaded for each role.
-                bool estudiante = Convert.ToBoolean((string)_data1["Data"]["estadoEgresado"]);
-                bool egresado = Convert.ToBoolean((string)_data1["Data"]["estadoEstudiante"]);
-                bool admin = Convert.ToBoolean((string)_data1["Data"]["estadoAdmin"]);
-                bool docente = Convert.ToBoolean((string)_data1["Data"]["estadoDocente"]);
-                string tipoDocumentoIdentidad = (string)_data1["Data"]["TipoDocumentoAbreviatura"];
+                string PersonaInicales = infoPersona["Data"]["PersonaPrimerNombre"].ToString().PadRight(1).Substring(0, 1) + infoPersona["Data"]["PersonaPrimerApellido"].ToString().PadRight(1).Substring(0, 1);
+                bool egresado = Convert.ToBoolean((string)infoPersona["Data"]["estadoEgresado"]);
+                bool estudiante = Convert.ToBoolean((string)infoPersona["Data"]["estadoEstudiante"]);
+                bool admin = Convert.ToBoolean((string)infoPersona["Data"]["estadoAdmin"]);
+                bool docente = Convert.ToBoolean((string)infoPersona["Data"]["estadoDocente"]);
+                string tipoDocumentoIdentidad = (string)infoPersona["Data"]["TipoDocumentoAbreviatura"];
 
                 // Empty defaults let each role loop run zero times when its flag is false. If a
                 // flag is true but its array key is absent, the cast yields null and the Count
@@ -103,21 +99,21 @@ namespace carnetdigital.Models
                 var dataEstudiantes = new JArray();
                 var dataAdmins = new JArray();
                 var dataDocentes = new JArray();
-                if (estudiante)
-                {
-                    dataEgresados = (JArray)_data1["Data"]["dataEgresado"];
-                }
                 if (egresado)
                 {
-                    dataEstudiantes = (JArray)_data1["Data"]["dataEstudiante"];
+                    dataEgresados = (JArray)infoPersona["Data"]["dataEgresado"];
+                }
+                if (estudiante)
+                {
+                    dataEstudiantes = (JArray)infoPersona["Data"]["dataEstudiante"];
                 }
                 if (admin)
                 {
-                    dataAdmins = (JArray)_data1["Data"]["dataAdmin"];
+                    dataAdmins = (JArray)infoPersona["Data"]["dataAdmin"];
                 }
                 if (docente)
                 {
-                    dataDocentes = (JArray)_data1["Data"]["dataDocente"];
+                    dataDocentes = (JArray)infoPersona["Data"]["dataDocente"];
                 }
                 // The loop order fixes the carousel and indicator order: students, administrative
                 // staff, teachers, then graduates.
