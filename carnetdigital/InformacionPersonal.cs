@@ -24,11 +24,11 @@ namespace carnetdigital
             try
             {
                 JObject response = new JObject();
-                string json = "personaid=" + personaid + "&personacorreoprincipal=" + WebUtility.UrlEncode(personacorreoprincipal) + "&personacorreoprincipalvalidado=" + personacorreoprincipalvalidado + "&usuario=" + usuario + "&registroestado=" + registroestado;
+                string data = "personaid=" + personaid + "&personacorreoprincipal=" + WebUtility.UrlEncode(personacorreoprincipal) + "&personacorreoprincipalvalidado=" + personacorreoprincipalvalidado + "&usuario=" + usuario + "&registroestado=" + registroestado;
 
                 // The status code is not checked here; any reply body is parsed as a JSON object,
                 // and a non-object body ends in null.
-                using (var streamReader = new StreamReader(ApiRequest.Solicitud(ApiRequest.UrlApiCompleto("InformacionPersonal/CrearActualizarCorreo"), ApiRequest.Post, json).GetResponseStream()))
+                using (var streamReader = new StreamReader(ApiRequest.Solicitud(ApiRequest.UrlApiCompleto("InformacionPersonal/CrearActualizarCorreo"), ApiRequest.Post, data).GetResponseStream()))
                 {
                     response = JObject.Parse(streamReader.ReadToEnd());
                 }
@@ -50,9 +50,9 @@ namespace carnetdigital
             try
             {
                 JObject response = new JObject();
-                string json = "personaid=" + personaid + "&personatelefonoprincipal=" + personatelefonoprincipal + "&paisidtelefonoprincipal=" + paisidtelefonoprincipal + "&personatelefonoprincipalvalidado=" + personatelefonoprincipalvalidado + "&usuario=" + usuario + "&registroestado=" + registroestado;
+                string data = "personaid=" + personaid + "&personatelefonoprincipal=" + personatelefonoprincipal + "&paisidtelefonoprincipal=" + paisidtelefonoprincipal + "&personatelefonoprincipalvalidado=" + personatelefonoprincipalvalidado + "&usuario=" + usuario + "&registroestado=" + registroestado;
 
-                using (var streamReader = new StreamReader(ApiRequest.Solicitud(ApiRequest.UrlApiCompleto("InformacionPersonal/CrearActualizarTelefono"), ApiRequest.Post, json).GetResponseStream()))
+                using (var streamReader = new StreamReader(ApiRequest.Solicitud(ApiRequest.UrlApiCompleto("InformacionPersonal/CrearActualizarTelefono"), ApiRequest.Post, data).GetResponseStream()))
                 {
                     response = JObject.Parse(streamReader.ReadToEnd());
                 }
@@ -74,9 +74,9 @@ namespace carnetdigital
             try
             {
                 JObject response = new JObject();
-                string json = "ciudadid=" + ciudadid + "&estrato=" + estrato + "&personaid=" + personaid + "&personaubicaciondireccion=" + WebUtility.UrlEncode(personaubicaciondireccion) + "&usuario=" + usuario + "&registroestado=" + registroestado;
+                string data = "ciudadid=" + ciudadid + "&estrato=" + estrato + "&personaid=" + personaid + "&personaubicaciondireccion=" + WebUtility.UrlEncode(personaubicaciondireccion) + "&usuario=" + usuario + "&registroestado=" + registroestado;
 
-                using (var streamReader = new StreamReader(ApiRequest.Solicitud(ApiRequest.UrlApiCompleto("InformacionPersonal/CrearActualizarDireccion"), ApiRequest.Post, json).GetResponseStream()))
+                using (var streamReader = new StreamReader(ApiRequest.Solicitud(ApiRequest.UrlApiCompleto("InformacionPersonal/CrearActualizarDireccion"), ApiRequest.Post, data).GetResponseStream()))
                 {
                     response = JObject.Parse(streamReader.ReadToEnd());
                 }
@@ -100,11 +100,11 @@ namespace carnetdigital
             try
             {
                 JObject response = new JObject();
-                string json = "personaid=" + personaid + "&personadireccionprimercomponente=" + WebUtility.UrlEncode(personadireccionprimercomponente) + "&personadireccionsegundocomponente=" + WebUtility.UrlEncode(personadireccionsegundocomponente)
+                string data = "personaid=" + personaid + "&personadireccionprimercomponente=" + WebUtility.UrlEncode(personadireccionprimercomponente) + "&personadireccionsegundocomponente=" + WebUtility.UrlEncode(personadireccionsegundocomponente)
                 + "&personadirecciontercercomponente=" + WebUtility.UrlEncode(personadirecciontercercomponente) + "&personadireccioncuartocomponente=" + WebUtility.UrlEncode(personadireccioncuartocomponente) + "&personadireccionquintocomponente=" + WebUtility.UrlEncode(personadireccionquintocomponente) + "&personadireccionsextocomponente=" + WebUtility.UrlEncode(personadireccionsextocomponente)
             + "&personadireccionseptimocomponente=" + WebUtility.UrlEncode(personadireccionseptimocomponente) + "&personadireccionoctavocomponente=" + WebUtility.UrlEncode(personadireccionoctavocomponente) + "&personadireccionnovenocomponente=" + WebUtility.UrlEncode(personadireccionnovenocomponente) + "&personadirecciondecimocomponente=" + WebUtility.UrlEncode(personadirecciondecimocomponente) + "&personadireccionundecimocomponente=" + WebUtility.UrlEncode(personadireccionundecimocomponente) + "&personadireccionduodecimocomponente=" + WebUtility.UrlEncode(personadireccionduodecimocomponente) + "&usuario=" + usuario + "&registroestado=" + registroestado;
 
-                using (var streamReader = new StreamReader(ApiRequest.Solicitud(ApiRequest.UrlApiCompleto("InformacionPersonal/CrearComponentesDireccion"), ApiRequest.Post, json).GetResponseStream()))
+                using (var streamReader = new StreamReader(ApiRequest.Solicitud(ApiRequest.UrlApiCompleto("InformacionPersonal/CrearComponentesDireccion"), ApiRequest.Post, data).GetResponseStream()))
                 {
                     response = JObject.Parse(streamReader.ReadToEnd());
                 }
@@ -198,21 +198,21 @@ namespace carnetdigital
         {
             try
             {
-                string json = "departamentoid=" + departamentoid;
+                string data = "departamentoid=" + departamentoid;
 
-                var httpResponse = ApiRequest.Solicitud(ApiRequest.UrlApiCompleto("Ciudad/CiudadesDepartamento"), ApiRequest.Get, json);
-                List<Ciudad> departamentos = new List<Ciudad>();
+                var httpResponse = ApiRequest.Solicitud(ApiRequest.UrlApiCompleto("Ciudad/CiudadesDepartamento"), ApiRequest.Get, data);
+                List<Ciudad> ciudades = new List<Ciudad>();
                 if (httpResponse.StatusCode == HttpStatusCode.OK)
                 {
                     using (var streamReader = new StreamReader(httpResponse.GetResponseStream()))
                     {
                         // Same Data-wrapped shape as the department list. Non-OK gives an empty
                         // list, and an exception gives null.
-                        departamentos = ((JArray)JObject.Parse(streamReader.ReadToEnd())["Data"]).ToObject<List<Ciudad>>();                       
+                        ciudades = ((JArray)JObject.Parse(streamReader.ReadToEnd())["Data"]).ToObject<List<Ciudad>>();                       
                     }
                 }
 
-                return departamentos;
+                return ciudades;
             }
             catch
             {

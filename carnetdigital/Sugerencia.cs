@@ -41,9 +41,9 @@ namespace carnetdigital
         /// </summary>
         public static void CrearSugerencia(int TipoSugerenciaId, string Sugerencia)
         {
-            string json = "tiposugerenciaid=" + TipoSugerenciaId.ToString() +
+            string data = "tiposugerenciaid=" + TipoSugerenciaId.ToString() +
                                        "&sugerenciadescripcion=" + WebUtility.UrlEncode(Sugerencia) + "&personaid="+Login.Personaid;
-            var httpResponse = ApiRequest.Solicitud(ApiRequest.UrlApiCompleto("carnetdigital/SugerenciaCrear"), ApiRequest.Post, json);            
+            var httpResponse = ApiRequest.Solicitud(ApiRequest.UrlApiCompleto("carnetdigital/SugerenciaCrear"), ApiRequest.Post, data);            
             httpResponse?.Close();
         }
 

@@ -51,9 +51,9 @@ namespace carnetdigital
             try
             {
                 JObject response = new JObject();
-                string json = "numero=" + WebUtility.UrlEncode(numero) + "&mensajeSms=" + WebUtility.UrlEncode(mensaje);
+                string data = "numero=" + WebUtility.UrlEncode(numero) + "&mensajeSms=" + WebUtility.UrlEncode(mensaje);
 
-                using (var streamReader = new StreamReader(ApiRequest.Solicitud(ApiRequest.UrlApiCompleto("Mensaje/enviarSms"), ApiRequest.Post, json).GetResponseStream()))
+                using (var streamReader = new StreamReader(ApiRequest.Solicitud(ApiRequest.UrlApiCompleto("Mensaje/enviarSms"), ApiRequest.Post, data).GetResponseStream()))
                 {
                     response = JObject.Parse(streamReader.ReadToEnd());
                 }
@@ -75,9 +75,9 @@ namespace carnetdigital
             try
             {
                 JObject response = new JObject();
-                string json = "correo=" + WebUtility.UrlEncode(correo) + "&asunto="+ WebUtility.UrlEncode(asunto) + "&mensajeCorreo=" + WebUtility.UrlEncode(mensaje);
+                string data = "correo=" + WebUtility.UrlEncode(correo) + "&asunto="+ WebUtility.UrlEncode(asunto) + "&mensajeCorreo=" + WebUtility.UrlEncode(mensaje);
 
-                using (var streamReader = new StreamReader(ApiRequest.Solicitud(ApiRequest.UrlApiCompleto("Mensaje/enviarCorreo"), ApiRequest.Post, json).GetResponseStream()))
+                using (var streamReader = new StreamReader(ApiRequest.Solicitud(ApiRequest.UrlApiCompleto("Mensaje/enviarCorreo"), ApiRequest.Post, data).GetResponseStream()))
                 {
                     response = JObject.Parse(streamReader.ReadToEnd());
                 }
