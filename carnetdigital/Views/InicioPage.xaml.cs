@@ -65,7 +65,7 @@ namespace carnetdigital.Views
         /// This holds the card currently shown as the main card. It is the source copied into the
         /// static fields when the card is tapped.
         /// </summary>
-        public static InfoCarouselCarnets ejemplo { get; set; }
+        public static InfoCarouselCarnets paseFijado { get; set; }
         public static string numeroIdentificacion { get; set; }
         public static string tipoIdentificacion { get; set; }
         public static string Nombre { get; set; }
@@ -111,7 +111,7 @@ namespace carnetdigital.Views
         /// </summary>
         public InicioPage()
         {
-            ejemplo = new InfoCarouselCarnets();
+            paseFijado = new InfoCarouselCarnets();
             numeroIdentificacion = "";
             colorEstado = "";
             tipoIdentificacion = "";
@@ -168,34 +168,34 @@ namespace carnetdigital.Views
         /// </summary>
         void OnMarcoTapped(System.Object sender, System.EventArgs e)
         {
-            numeroIdentificacion = ejemplo.numeroIdentificacion;
-            colorEstado = ejemplo.colorEstado;
-            tipoIdentificacion = ejemplo.tipoIdentificacion;
-            Nombre = ejemplo.Nombre;
-            Iniciales = ejemplo.Iniciales;
-            Correo = ejemplo.Correo;
-            ProfesionPrograma = ejemplo.ProfesionPrograma;
-            FacultadDepartamento = ejemplo.FacultadDepartamento;
-            EstadoEstudiante = ejemplo.EstadoEstudiante;
-            FotoUrl = ejemplo.FotoUrl;
-            ProfesionalEn = ejemplo.ProfesionalEn;
-            fuenteTamano = ejemplo.fuenteTamano;
-            fuenteRol = ejemplo.fuenteRol;
-            rol = ejemplo.rol;
-            imagenLogo = ejemplo.imagenLogo;
-            colorRol = ejemplo.colorRol;
-            visibleTexto = ejemplo.visibleTexto;
-            visibleImagen = ejemplo.visibleImagen;
-            colorSuperior = ejemplo.colorSuperior;
-            colorImagen = ejemplo.colorImagen;
-            colorInferior = ejemplo.colorInferior;
-            colorLateral = ejemplo.colorLateral;
-            colorProfesion = ejemplo.colorProfesion;
-            colorFacultad = ejemplo.colorFacultad;
-            colorTexto = ejemplo.colorTexto;
-            colorNombre = ejemplo.colorNombre;
-            colorNumeroIdentificacion = ejemplo.colorNumeroIdentificacion;
-            Visible = ejemplo.Visible;
+            numeroIdentificacion = paseFijado.numeroIdentificacion;
+            colorEstado = paseFijado.colorEstado;
+            tipoIdentificacion = paseFijado.tipoIdentificacion;
+            Nombre = paseFijado.Nombre;
+            Iniciales = paseFijado.Iniciales;
+            Correo = paseFijado.Correo;
+            ProfesionPrograma = paseFijado.ProfesionPrograma;
+            FacultadDepartamento = paseFijado.FacultadDepartamento;
+            EstadoEstudiante = paseFijado.EstadoEstudiante;
+            FotoUrl = paseFijado.FotoUrl;
+            ProfesionalEn = paseFijado.ProfesionalEn;
+            fuenteTamano = paseFijado.fuenteTamano;
+            fuenteRol = paseFijado.fuenteRol;
+            rol = paseFijado.rol;
+            imagenLogo = paseFijado.imagenLogo;
+            colorRol = paseFijado.colorRol;
+            visibleTexto = paseFijado.visibleTexto;
+            visibleImagen = paseFijado.visibleImagen;
+            colorSuperior = paseFijado.colorSuperior;
+            colorImagen = paseFijado.colorImagen;
+            colorInferior = paseFijado.colorInferior;
+            colorLateral = paseFijado.colorLateral;
+            colorProfesion = paseFijado.colorProfesion;
+            colorFacultad = paseFijado.colorFacultad;
+            colorTexto = paseFijado.colorTexto;
+            colorNombre = paseFijado.colorNombre;
+            colorNumeroIdentificacion = paseFijado.colorNumeroIdentificacion;
+            Visible = paseFijado.Visible;
             PopupNavigation.Instance.PushAsync(new CarnetZoom(), true);
         }
         void CargarDatosPersona()
@@ -585,7 +585,7 @@ namespace carnetdigital.Views
             // teacher, then graduate. The stored pinned position is an index into that order. An
             // index past the end, or an empty list, makes ElementAt throw, and CargarDatosPersona
             // catches that and opens VerificarConexionPage(0).
-            ejemplo = CarouselItems.ElementAt(PosicionPreferido);
+            paseFijado = CarouselItems.ElementAt(PosicionPreferido);
             CarnetPrincipal.BindingContext = CarouselItems.ElementAt(PosicionPreferido);
         }
         /// <summary>
