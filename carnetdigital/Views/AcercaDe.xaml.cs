@@ -15,9 +15,9 @@ namespace carnetdigital.Views
         string _previousPageName;
         async void ScrollView_Scrolled(object sender, ScrolledEventArgs e)
         {
-            // Prueba is the large in-page "Acerca de" title; once it has scrolled out of view (its
+            // tituloPagina is the large in-page "Acerca de" title; once it has scrolled out of view (its
             // height minus 15), the compact header takes over.
-            double calc = this.Prueba.Height - 15;
+            double calc = this.tituloPagina.Height - 15;
             // Between 5 and the threshold nothing changes, so the header does not flicker at
             // either edge.
             if (e.ScrollY > calc)

@@ -176,7 +176,7 @@ namespace carnetdigital.Views
         async void ScrollView_Scrolled(System.Object sender, Xamarin.Forms.ScrolledEventArgs e)
         {
             // The header appears once the scroll passes the big title's height minus 15.
-            double heightPortada = Prueba.Height - 15;
+            double heightPortada = tituloPagina.Height - 15;
 
             if (e.ScrollY > heightPortada)
             {

@@ -21,8 +21,8 @@ namespace carnetdigital.Views
             // Threshold is the big title's height minus 15, so the header fades in just before
             // that title fully scrolls out. Example: a title 40 high gives 25, shown from ScrollY
             // 26.
-            double a = Prueba.Height - 15;
-            if (e.ScrollY > a)
+            double finalPosition = tituloPagina.Height - 15;
+            if (e.ScrollY > finalPosition)
             {
                 labelHeader.TextColor = Color.FromHex("#242421");
                 await labelHeader.TranslateTo(0, -1, 200, Easing.SinOut);

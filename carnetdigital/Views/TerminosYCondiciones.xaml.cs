@@ -23,9 +23,9 @@ namespace carnetdigital.Views
 
         async void ScrollView_Scrolled(object sender, ScrolledEventArgs e)
         {
-            // The header title appears once the large in-page title (Prueba) has scrolled up to
+            // The header title appears once the large in-page title (tituloPagina) has scrolled up to
             // within 15 units of being fully hidden.
-            double finalPosition = this.Prueba.Height - 15;
+            double finalPosition = this.tituloPagina.Height - 15;
             if (e.ScrollY > finalPosition)
             {
                 labelHeader.TextColor = Color.FromHex("#242421");
