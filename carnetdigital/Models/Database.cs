@@ -73,18 +73,18 @@ namespace carnetdigital.Models
         {
             try
             {
-                Task a = Task.Run(() => {
+                Task guardarPase = Task.Run(() => {
                     UpdatePasePrincipal(pasePrincipal);
 
                  });
 
-                Task p = Task.Run(() =>
+                Task recargarInicio = Task.Run(() =>
                 {
                     InicioPage.CargoPrincipal = false;
 
                 });
 
-                Task.WaitAll(a, p);
+                Task.WaitAll(guardarPase, recargarInicio);
             }
             catch (Exception ex)
             {

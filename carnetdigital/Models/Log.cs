@@ -9,14 +9,14 @@ namespace carnetdigital.Models
     {
         public static void CrearLogInicioSesion(string UsuarioId, string PersonaId)
         {
-            using WebClient pp = new WebClient();
+            using WebClient clienteWeb = new WebClient();
 
             // Without the IP page (no network, or another format) the log-in is still recorded, with
             // an empty public IP.
             string ip = "";
             try
             {
-                string externalip = pp.DownloadString(System.Environment.GetEnvironmentVariable("CARNET_IPCHECK_URL") ?? "http://checkip.dyndns.org");
+                string externalip = clienteWeb.DownloadString(System.Environment.GetEnvironmentVariable("CARNET_IPCHECK_URL") ?? "http://checkip.dyndns.org");
                 ip = externalip.Substring(externalip.LastIndexOf(": ") + 2, externalip.LastIndexOf("</body>") - externalip.LastIndexOf(": ") - 2);
             }
             catch (Exception)

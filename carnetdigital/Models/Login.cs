@@ -23,8 +23,8 @@ namespace carnetdigital.Models
                     ApiRequest.Post, data);
                 if (res.StatusCode == HttpStatusCode.OK)
                 {
-                    using (var streamReader = res.GetResponseStream())
-                    using (var reader = new StreamReader(streamReader))
+                    using (var flujo = res.GetResponseStream())
+                    using (var reader = new StreamReader(flujo))
                     {
                         var response = JsonConvert.DeserializeObject<Response>(reader.ReadToEnd());
                         if (response.Data != null)

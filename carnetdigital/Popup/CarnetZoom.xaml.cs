@@ -434,12 +434,6 @@ namespace carnetdigital.Popup
             var screenHeight = DeviceDisplay.MainDisplayInfo.Height / DeviceDisplay.MainDisplayInfo.Density;
             CarnetPrincipal.HeightRequest = screenHeight - screenHeight / 3.2;
 
-            Label Texto = new Label
-            {
-                Text = "Texto de ejemplo",
-                FontSize = Device.GetNamedSize(NamedSize.Medium, typeof(Label)),
-            };
-            
             // Each assignment goes through a setter that raises a change notification, so bound
             // card elements receive the copied values after InitializeComponent has built them.
             this.numeroIdentificacion = InicioPage.numeroIdentificacion;

@@ -18,7 +18,7 @@ namespace carnetdigital.Popup
         /// Cleared as soon as a drag starts. It is never set back to true in this class.
         /// </summary>
         private bool isBackdropTapEnabled = true;
-        uint duration =   (uint)100;
+        uint duration = 100;
 
         /// <summary>
         /// Static, so the values outlive each popup instance and every page shares one copy. comp5
