@@ -53,9 +53,9 @@ namespace carnetdigital.Models
         {
             Boardings = new ObservableCollection<Boarding>()
             {
-                new Boarding(){ImagePath="boarding2.svg",Header="PASE DIGITAL DORDELIX", Content = "Si cuentas con más de una carrera activa o perfil institucional, escoge tu carnet de preferencia.",CarouselItem = new WalktroughItemPage()},
-                new Boarding(){ImagePath="boarding1.svg",Header="ACCESO A INSTALACIONES", Content = "Ingresa al campus y a servicios que requieran de un control de identificación digital.",CarouselItem = new WalktroughItemPage()},
-                new Boarding(){ImagePath="boarding3.svg",Header="DATOS BÁSICOS A LA MANO", Content = "Accede rápidamente a tu información básica en caso de necesitarlo para algún tramite.",CarouselItem = new WalktroughItemPage()}
+                new Boarding(){ImagePath="boarding2.svg",Header="PASE DIGITAL DORDELIX", Content = "Si cuentas con más de una carrera activa o perfil institucional, escoge tu carnet de preferencia.",CarouselItem = new WalkthroughItemPage()},
+                new Boarding(){ImagePath="boarding1.svg",Header="ACCESO A INSTALACIONES", Content = "Ingresa al campus y a servicios que requieran de un control de identificación digital.",CarouselItem = new WalkthroughItemPage()},
+                new Boarding(){ImagePath="boarding3.svg",Header="DATOS BÁSICOS A LA MANO", Content = "Accede rápidamente a tu información básica en caso de necesitarlo para algún tramite.",CarouselItem = new WalkthroughItemPage()}
             };
 
             foreach (var boarding in Boardings)

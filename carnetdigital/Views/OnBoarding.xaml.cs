@@ -107,21 +107,21 @@ namespace carnetdigital.Views
                     ImagePath="boarding2.svg",
                     Header = "PASE DIGITAL UNIVERSIDAD EJEMPLO",
                     Content = "Si cuentas con más de una carrera activa o perfil institucional, escoge tu carnet de preferencia.",
-                    CarouselItem=new WalktroughItemPage()
+                    CarouselItem=new WalkthroughItemPage()
                 },
                 new Boarding
                 {
                     ImagePath="boarding1.svg",
                     Header = "ACCESO A INSTALACIONES",
                     Content = "Ingresa al campus y a servicios que requieran de un control de identificación digital.",
-                    CarouselItem=new WalktroughItemPage()
+                    CarouselItem=new WalkthroughItemPage()
                 },
                 new Boarding
                 {
                      ImagePath="boarding3.svg",
                      Header = "DATOS BÁSICOS A LA MANO",
                      Content = "Accede rápidamente a tu información básica en caso de necesitarlo para algún tramite.",
-                     CarouselItem=new WalktroughItemPage()
+                     CarouselItem=new WalkthroughItemPage()
                 }
             };
 

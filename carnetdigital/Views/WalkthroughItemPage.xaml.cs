@@ -4,13 +4,13 @@ using Xamarin.Forms.Xaml;
 namespace carnetdigital.Views
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class WalktroughItemPage : ContentView
+    public partial class WalkthroughItemPage : ContentView
     {
         /// <summary>
         /// Content bindings (ImagePath, Header, Content) resolve against the inherited
         /// BindingContext slide.
         /// </summary>
-        public WalktroughItemPage()
+        public WalkthroughItemPage()
         {
             this.InitializeComponent();
         }

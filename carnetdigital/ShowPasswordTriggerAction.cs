@@ -7,7 +7,7 @@ namespace carnetdigital
     /// Toggle for a password entry's eye button: each tap swaps the button image and flips
     /// HidePassword, which starts true.
     /// </summary>
-    class ShowPasswordTrigerAction : TriggerAction<ImageButton>, INotifyPropertyChanged
+    class ShowPasswordTriggerAction : TriggerAction<ImageButton>, INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;
         private string _showIcon;
